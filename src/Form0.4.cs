@@ -12,95 +12,6 @@ namespace image_to_gcode
 	// Token: 0x02000005 RID: 5
 	public partial class Form0 : Form
 	{
-		// Token: 0x0200000A RID: 10
-		public struct engrave_params
-		{
-			// Token: 0x04000070 RID: 112
-			public byte n_color;
-
-			// Token: 0x04000071 RID: 113
-			public byte[] color;
-
-			// Token: 0x04000072 RID: 114
-			public float[] power;
-
-			// Token: 0x04000073 RID: 115
-			public bool speedup;
-
-			// Token: 0x04000074 RID: 116
-			public float speedup_distance;
-
-			// Token: 0x04000075 RID: 117
-			public float speedup_speed;
-
-			// Token: 0x04000076 RID: 118
-			public bool bidirectional;
-
-			// Token: 0x04000077 RID: 119
-			public float speed;
-
-			// Token: 0x04000078 RID: 120
-			public float accel;
-
-			// Token: 0x04000079 RID: 121
-			public float offset;
-
-			// Token: 0x0400007A RID: 122
-			public int passes;
-
-			// Token: 0x0400007B RID: 123
-			public bool scan_dot;
-		}
-
-		// Token: 0x0200000D RID: 13
-		public struct burn_params
-		{
-			// Token: 0x0400008C RID: 140
-			public float strip_width;
-
-			// Token: 0x0400008D RID: 141
-			public float strip_speed;
-
-			// Token: 0x0400008E RID: 142
-			public float cleaning_width;
-
-			// Token: 0x0400008F RID: 143
-			public float cleaning_speed;
-
-			// Token: 0x04000090 RID: 144
-			public int cleaning_cycles;
-
-			// Token: 0x04000091 RID: 145
-			public int strategy;
-
-			// Token: 0x04000092 RID: 146
-			public float distance;
-
-			// Token: 0x04000093 RID: 147
-			public int skip_rows;
-
-			// Token: 0x04000094 RID: 148
-			public byte cleaning_strip;
-
-			// Token: 0x04000095 RID: 149
-			public bool right_to_left;
-
-			// Token: 0x04000096 RID: 150
-			public bool unidirectional;
-
-			// Token: 0x04000097 RID: 151
-			public byte n_color;
-
-			// Token: 0x04000098 RID: 152
-			public byte[] color;
-
-			// Token: 0x04000099 RID: 153
-			public float[] speed;
-
-			// Token: 0x0400009A RID: 154
-			public float heat_delay;
-		}
-
 		// Token: 0x0600002F RID: 47 RVA: 0x00004C84 File Offset: 0x00002E84
 		private unsafe bool gc_create_code(ref BitmapData bData, ref Form0.engrave_params param, ref MemoryStream gcode)
 		{
@@ -1091,7 +1002,7 @@ namespace image_to_gcode
 				{
 					// Resets every text to the built-in strings first, so lines missing from a
 					// language file, empty lines, or a failed load keep their default text.
-					Array.Copy(this.localization, this.text, this.localization.Length);
+					Array.Copy(localization, this.text, localization.Length);
 					if (name != "null")
 					{
 						// The language file is read as UTF-16 from the lang folder beside the

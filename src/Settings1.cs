@@ -1,11 +1,11 @@
-namespace image_to_gcode
+namespace image_to_gcode.Properties
 {
     using System.Configuration;
 
 
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("ICSharpCode.SettingsEditor.SettingsCodeGeneratorTool", "4.4.2.9749")]
-    internal sealed partial class Settings1 : global::System.Configuration.ApplicationSettingsBase
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase
     {
 
         /// <summary>
@@ -15,7 +15,7 @@ namespace image_to_gcode
         /// thread. The cast is needed because Synchronized returns the SettingsBase type. The field
         /// is built once, before the class is first used.
         /// </summary>
-        private static Settings1 defaultInstance = ((Settings1)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings1())));
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
 
 
         /// <summary>
@@ -24,7 +24,7 @@ namespace image_to_gcode
         /// until Save, inherited from ApplicationSettingsBase, is called on this instance. Reload
         /// drops unsaved changes and reads the store again.
         /// </summary>
-        public static Settings1 Default
+        public static Settings Default
         {
             get
             {

@@ -14,7 +14,7 @@ namespace image_to_gcode
 		/// length and is read by index, e.g. text[72] is the error caption.
 		/// </summary>
 		private static string[] localization = new string[142];
-		private static string[] text = new string[image_to_gcode.Form0.localization.Length];
+		private string[] text = new string[image_to_gcode.Form0.localization.Length];
 		/// <summary>
 		/// Gathers the default English texts from the controls in a fixed order. With
 		/// createTemplate set, it also writes them as a translation template.

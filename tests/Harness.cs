@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace image_to_gcode.Tests
+{
+	/// <summary>
+	/// Runs the program's own windows on one thread with a message loop, reaches their private
+	/// members by reflection, and answers every message box they open so that no run hangs.
+	/// </summary>
+	static class UI
+	{
+		const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+		static Thread thread;
+		static readonly AutoResetEvent ready = new AutoResetEvent(false);
+		static Action work;
+		static Exception failure;
+
+		/// <summary>The texts of the message boxes shown so far.</summary>
+		public static readonly List<string> Messages = new List<string>();
+		/// <summary>The button that the next message boxes get.</summary>
+		public static DialogResult Answer = DialogResult.OK;
+
+		/// <summary>The program's settings, Properties.Settings.Default.</summary>
+		public static System.Configuration.ApplicationSettingsBase Settings {
+			get { return (System.Configuration.ApplicationSettingsBase)typeof(Form0).Assembly.GetType("image_to_gcode.Properties.Settings").GetProperty("Default").GetValue(null, null); }
+		}
+
+		public static string Dir { get { return Path.GetDirectoryName(new Uri(typeof(Form0).Assembly.CodeBase).LocalPath); } }
+
+		/// <summary>Runs a test body on the window thread, which every test shares.</summary>
+		public static void Run(Action body)
+		{
+			lock (ready) {
+				if (thread == null) {
+					thread = new Thread(Loop) { IsBackground = true };
+					thread.SetApartmentState(ApartmentState.STA);
+					thread.Start();
+				}
+				var done = new ManualResetEvent(false);
+				work = () => { try { body(); } catch (Exception e) { failure = e; } finally { done.Set(); } };
+				failure = null;
+				ready.Set();
+				done.WaitOne();
+				if (failure != null) throw new Exception(failure.Message, failure);
+			}
+		}
+
+		// The program finds its presets and languages beside its own executable. The tests run
+		// inside the test host, so Mono is told that this one was started as the program.
+		[DllImport("__Internal")]
+		static extern int mono_runtime_set_main_args(int argc, string[] argv);
+
+		static void Loop()
+		{
+			mono_runtime_set_main_args(1, new[] { Path.Combine(Dir, "image_to_gcode.exe") });
+			// The settings are kept in a folder of this run, not the user's.
+			string home = Path.Combine(Path.GetTempPath(), "image_to_gcode.tests." + Guid.NewGuid().ToString("N"));
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", home);
+			var timer = new System.Windows.Forms.Timer { Interval = 50 };
+			timer.Tick += delegate { CloseMessageBoxes(); };
+			timer.Start();
+			for (;;) {
+				ready.WaitOne();
+				Messages.Clear();
+				Answer = DialogResult.OK;
+				work();
+				foreach (Form f in new List<Form>(Application.OpenForms.Count > 0 ? ToList(Application.OpenForms) : new List<Form>())) f.Dispose();
+			}
+		}
+
+		static List<Form> ToList(FormCollection forms)
+		{
+			var list = new List<Form>();
+			foreach (Form f in forms) list.Add(f);
+			return list;
+		}
+
+		static void CloseMessageBoxes()
+		{
+			foreach (Form f in ToList(Application.OpenForms)) {
+				if (f.GetType().Name != "MessageBoxForm") continue;
+				lock (Messages) Messages.Add((string)f.GetType().GetField("msgbox_text", All).GetValue(f));
+				f.DialogResult = Answer;
+			}
+		}
+
+		/// <summary>Pumps messages until the condition holds; fails after the timeout.</summary>
+		public static void Until(Func<bool> condition, int seconds = 20)
+		{
+			var end = DateTime.Now.AddSeconds(seconds);
+			while (!condition()) {
+				if (DateTime.Now > end) throw new TimeoutException("condition not met");
+				Application.DoEvents();
+				Thread.Sleep(10);
+			}
+		}
+
+		public static void Pump(int milliseconds)
+		{
+			var end = DateTime.Now.AddMilliseconds(milliseconds);
+			while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(5); }
+		}
+
+		public static T Get<T>(object o, string name)
+		{
+			var f = o.GetType().GetField(name, All);
+			if (f != null) return (T)f.GetValue(o);
+			return (T)o.GetType().GetProperty(name, All).GetValue(o, null);
+		}
+
+		public static void Set(object o, string name, object value)
+		{
+			o.GetType().GetField(name, All).SetValue(o, value);
+		}
+
+		public static object Call(object o, string name, params object[] args)
+		{
+			try {
+				return o.GetType().GetMethod(name, All).Invoke(o, args);
+			} catch (TargetInvocationException e) {
+				throw e.InnerException;
+			}
+		}
+
+		/// <summary>Clicks a control or menu item the way a user does.</summary>
+		public static void Click(object o, string name)
+		{
+			var item = Get<object>(o, name);
+			if (item is ToolStripItem) ((ToolStripItem)item).PerformClick(); else ((Button)item).PerformClick();
+		}
+
+		/// <summary>Builds the main window as Program does and shows it.</summary>
+		public static Form0 Start(params string[] args)
+		{
+			var form = new Form0(args);
+			form.Show();
+			Until(() => !Get<ToolStripMenuItem>(form, "m_reload").Enabled || Get<ToolStripMenuItem>(form, "m_gcode").Enabled);
+			Pump(100);
+			return form;
+		}
+
+		/// <summary>Waits until the background worker has no work left.</summary>
+		public static void Idle(Form0 form)
+		{
+			int quiet = 0;
+			Until(() => {
+				bool idle = Get<byte>(form, "bWorker_flags") == 0 && !Get<bool>(form, "bWorker_isBusy");
+				quiet = idle ? quiet + 1 : 0;
+				return quiet > 5;
+			}, 60);
+		}
+
+		/// <summary>The G-code that the worker last wrote.</summary>
+		public static string GCode(Form0 form)
+		{
+			Idle(form);
+			var stream = Get<MemoryStream>(form, "_gcode");
+			return System.Text.Encoding.ASCII.GetString(stream.ToArray());
+		}
+
+		/// <summary>Writes a picture: black shapes on white, or what draw paints.</summary>
+		public static string Picture(string name, int width, int height, Action<Graphics> draw)
+		{
+			string path = Path.Combine(Path.GetTempPath(), name);
+			using (var b = new Bitmap(width, height))
+			using (var g = Graphics.FromImage(b)) {
+				g.Clear(Color.White);
+				draw(g);
+				b.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+			}
+			return path;
+		}
+	}
+}

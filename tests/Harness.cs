@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -46,8 +47,8 @@ namespace image_to_gcode.Tests
 					thread.Start();
 				}
 				var done = new ManualResetEvent(false);
-				work = () => { try { body(); } catch (Exception e) { failure = e; } finally { done.Set(); } };
 				failure = null;
+				work = () => { try { body(); } catch (Exception e) { if (failure == null) failure = e; } finally { done.Set(); } };
 				ready.Set();
 				done.WaitOne();
 				if (failure != null) throw new Exception(failure.Message, failure);
@@ -92,6 +93,23 @@ namespace image_to_gcode.Tests
 				lock (Messages) Messages.Add((string)f.GetType().GetField("msgbox_text", All).GetValue(f));
 				f.DialogResult = Answer;
 			}
+		}
+
+		/// <summary>
+		/// Once a window of type T is shown, runs the action on it and closes it; the caller then
+		/// opens the window the way a user does.
+		/// </summary>
+		public static void WhenShown<T>(Action<T> action) where T : Form
+		{
+			var timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate {
+				var form = ToList(Application.OpenForms).OfType<T>().FirstOrDefault(f => f.Visible);
+				if (form == null) return;
+				timer.Dispose();
+				try { action(form); } catch (Exception e) { failure = e; }
+				form.Close();
+			};
+			timer.Start();
 		}
 
 		/// <summary>Pumps messages until the condition holds; fails after the timeout.</summary>

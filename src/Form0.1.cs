@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 
 namespace image_to_gcode
@@ -55,16 +54,6 @@ namespace image_to_gcode
 				tableLayoutPanel23.Controls.Add(laserTextBox[i], i % 4, i / 4);
 				wireTextBox[i] = new TextBox { Name = "textBox" + (1 + i), Dock = DockStyle.Fill };
 				tableLayoutPanel30.Controls.Add(wireTextBox[i], i % 4, i / 4);
-			}
-
-			// The background worker updates the status strip from its own thread. Mono paints a
-			// double-buffered control through one region that such an update and the window's own
-			// painting would change at once, so the strip and its progress bars paint directly.
-			var buffered = typeof(Control).GetProperty("DoubleBuffered", BindingFlags.NonPublic | BindingFlags.Instance);
-			var forced = typeof(Control).GetField("force_double_buffer", BindingFlags.NonPublic | BindingFlags.Instance);
-			foreach (Control c in new Control[] { statusStrip1, toolStripProgressBar0.ProgressBar, toolStripProgressBar1.ProgressBar }) {
-				buffered.SetValue(c, false, null);
-				if (forced != null) forced.SetValue(c, false);
 			}
 
 			// Window placement as Form0Closing saved it; a fresh profile holds zeros.

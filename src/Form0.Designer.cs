@@ -45,19 +45,19 @@ namespace image_to_gcode
 			this.t_gcode = new ToolStripButton();
 			this.t_send = new ToolStripButton();
 			this.statusStrip1 = new StatusStrip();
-			this.toolStripStatusLabel0 = new ToolStripStatusLabel();
-			this.toolStripProgressBar0 = new ToolStripProgressBar();
+			this.toolStripStatusLabel0 = new StatusLabel();
+			this.toolStripProgressBar0 = new StatusProgressBar();
 			this.toolStripSeparator1 = new ToolStripSeparator();
-			this.toolStripStatusLabel1 = new ToolStripStatusLabel();
+			this.toolStripStatusLabel1 = new StatusLabel();
 			this.toolStripSeparator2 = new ToolStripSeparator();
-			this.toolStripStatusLabel2 = new ToolStripStatusLabel();
+			this.toolStripStatusLabel2 = new StatusLabel();
 			this.toolStripSeparator3 = new ToolStripSeparator();
-			this.toolStripStatusLabel3 = new ToolStripStatusLabel();
+			this.toolStripStatusLabel3 = new StatusLabel();
 			this.toolStripSeparator4 = new ToolStripSeparator();
-			this.toolStripStatusLabel4 = new ToolStripStatusLabel();
-			this.toolStripProgressBar1 = new ToolStripProgressBar();
+			this.toolStripStatusLabel4 = new StatusLabel();
+			this.toolStripProgressBar1 = new StatusProgressBar();
 			this.toolStripSeparator5 = new ToolStripSeparator();
-			this.toolStripStatusLabel5 = new ToolStripStatusLabel();
+			this.toolStripStatusLabel5 = new StatusLabel();
 			this.tableLayoutPanel1 = new TableLayoutPanel();
 			this.tableLayoutPanel2 = new TableLayoutPanel();
 			this.tableLayoutPanel3 = new TableLayoutPanel();
@@ -1121,9 +1121,9 @@ namespace image_to_gcode
 		private ToolStrip toolStrip1;
 		private ToolStripButton t_open, t_gcode, t_send;
 		private StatusStrip statusStrip1;
-		private ToolStripStatusLabel toolStripStatusLabel0, toolStripStatusLabel1, toolStripStatusLabel2,
+		private StatusLabel toolStripStatusLabel0, toolStripStatusLabel1, toolStripStatusLabel2,
 			toolStripStatusLabel3, toolStripStatusLabel4, toolStripStatusLabel5;
-		private ToolStripProgressBar toolStripProgressBar0, toolStripProgressBar1;
+		private StatusProgressBar toolStripProgressBar0, toolStripProgressBar1;
 		private ToolStripSeparator toolStripSeparator1, toolStripSeparator2, toolStripSeparator3,
 			toolStripSeparator4, toolStripSeparator5;
 		private TableLayoutPanel tableLayoutPanel1, tableLayoutPanel2, tableLayoutPanel3, tableLayoutPanel4,

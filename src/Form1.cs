@@ -39,8 +39,8 @@ namespace image_to_gcode
             var TableLayoutPanel3 = new System.Windows.Forms.TableLayoutPanel();
             var TableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
             var TableLayoutPanel2 = new System.Windows.Forms.TableLayoutPanel();
-            this.textBox1 = new System.Windows.Forms.TextBox();
-            this.progressBar1 = new System.Windows.Forms.ProgressBar();
+            this.textBox1 = new WorkerTextBox();
+            this.progressBar1 = new WorkerProgressBar();
             this.button1 = new System.Windows.Forms.Button();
             this.button2 = new System.Windows.Forms.Button();
             var button3 = new System.Windows.Forms.Button();

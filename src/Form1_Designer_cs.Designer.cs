@@ -12,8 +12,8 @@ namespace image_to_gcode
         private System.ComponentModel.IContainer components = new System.ComponentModel.Container();
         private BackgroundWorker backgroundWorker1;
         private SerialPort serialPort1;
-        private TextBox textBox1;
-        private ProgressBar progressBar1;
+        private WorkerTextBox textBox1;
+        private WorkerProgressBar progressBar1;
         private Button button1;
         private Button button2;
     }

@@ -23,16 +23,17 @@ namespace image_to_gcode
 		}
 
 		/// <summary>
-		/// The background worker sets this from its own thread, so it only stores and invalidates.
+		/// The background worker sets this and Origin from its own thread, so they only store the
+		/// value and invalidate, on the window's thread.
 		/// </summary>
 		public Image Image {
 			get { return image; }
-			set { image = value; Invalidate(); }
+			set { image = value; WindowThread.Run(this, Invalidate); }
 		}
 
 		public Point Origin {
 			get { return origin; }
-			set { origin = value; Invalidate(); }
+			set { origin = value; WindowThread.Run(this, Invalidate); }
 		}
 
 		public int Zoom {

@@ -112,12 +112,26 @@ namespace image_to_gcode.Tests
 			timer.Start();
 		}
 
+		/// <summary>Once the file dialog is shown, types the path into it and presses its button.</summary>
+		public static void Choose(FileDialog dialog, string path)
+		{
+			var timer = new System.Windows.Forms.Timer { Interval = 100 };
+			timer.Tick += delegate {
+				var form = Get<Form>(dialog, "form");
+				if (form == null || !form.Visible) return;
+				timer.Dispose();
+				Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+				Get<Button>(dialog, "openSaveButton").PerformClick();
+			};
+			timer.Start();
+		}
+
 		/// <summary>Pumps messages until the condition holds; fails after the timeout.</summary>
 		public static void Until(Func<bool> condition, int seconds = 20)
 		{
 			var end = DateTime.Now.AddSeconds(seconds);
 			while (!condition()) {
-				if (DateTime.Now > end) throw new TimeoutException("condition not met");
+				if (DateTime.Now > end) throw new TimeoutException("condition not met; messages: " + string.Join(" | ", Messages));
 				Application.DoEvents();
 				Thread.Sleep(10);
 			}
@@ -131,8 +145,10 @@ namespace image_to_gcode.Tests
 
 		public static T Get<T>(object o, string name)
 		{
-			var f = o.GetType().GetField(name, All);
-			if (f != null) return (T)f.GetValue(o);
+			for (var t = o.GetType(); t != null; t = t.BaseType) {
+				var f = t.GetField(name, All);
+				if (f != null) return (T)f.GetValue(o);
+			}
 			return (T)o.GetType().GetProperty(name, All).GetValue(o, null);
 		}
 

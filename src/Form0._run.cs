@@ -150,7 +150,7 @@ namespace image_to_gcode
 						{
 							// The preview origin is the job offset in millimetres turned into dots
 							// and rounded. X is negated here while Y was negated when it was read.
-							imageBox1.Origin = new Point(0 - (int)(offset_x * dots_per_mm_x + 0.5), (int)(offset_y * dots_per_mm_y + 0.5));
+							imageBox1.Origin = new Point((int)(0 - offset_x * dots_per_mm_x + 0.5), (int)(offset_y * dots_per_mm_y + 0.5));
 							if (bWorker_flags > 0)
 							{
 								continue;

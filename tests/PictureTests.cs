@@ -117,6 +117,92 @@ namespace image_to_gcode.Tests
 		}
 
 		[Fact]
+		public void ResolutionRotationFlipsAndOrigin()
+		{
+			string half = UI.Picture("half.png", 80, 40, g => g.FillRectangle(Brushes.Black, 0, 0, 40, 40));
+			UI.Run(() => {
+				var form = UI.Start(half);
+				UI.Get<CheckBox>(form, "chk_bw_pallete").Checked = true;
+				UI.Get<ComboBox>(form, "comb_dithering").SelectedIndex = 0;
+				UI.Get<CheckBox>(form, "checkBox2").Checked = false;
+				UI.Get<ComboBox>(form, "txt_dpi_y").Text = "127";
+				UI.Get<ComboBox>(form, "txt_dpi_x").Text = "254";
+				Assert.Equal("8.0", UI.Get<TextBox>(form, "txt_width").Text);
+				Assert.Equal("8.0", UI.Get<TextBox>(form, "txt_height").Text);
+				UI.Get<CheckBox>(form, "checkBox2").Checked = true;
+				Assert.Equal("254", UI.Get<ComboBox>(form, "txt_dpi_y").Text);
+				Assert.Equal("4.0", UI.Get<TextBox>(form, "txt_height").Text);
+
+				UI.Click(form, "flip_1");
+				var p = Processed(form);
+				Assert.Equal(new byte[] { 255, 0 }, new[] { p[20, 10], p[20, 70] });
+				((Button)UI.Get<Control>(form, "tableLayoutPanel6").Controls.Find("rotate_90", true)[0]).PerformClick();
+				p = Processed(form);
+				Assert.Equal(new[] { 80, 40 }, new[] { p.GetLength(0), p.GetLength(1) });
+				Assert.Equal(new byte[] { 0, 255 }, new[] { p[70, 20], p[10, 20] });
+
+				// The centre anchor puts the machine origin in the middle of the picture.
+				((Button)UI.Get<Control>(form, "tableLayoutPanel6").Controls.Find("anchor5", true)[0]).PerformClick();
+				Assert.Equal("-2", UI.Get<TextBox>(form, "txt_offset_x").Text);
+				Assert.Equal("-4", UI.Get<TextBox>(form, "txt_offset_y").Text);
+				UI.Idle(form);
+				Assert.Equal(new Point(20, 40), UI.Get<ImageBox>(form, "imageBox1").Origin);
+				form.Close();
+			});
+		}
+
+		[Fact]
+		public void CropWhiteAndSaveBmp()
+		{
+			string frame = UI.Picture("frame.png", 100, 60, g => g.FillRectangle(Brushes.Black, 30, 10, 20, 30));
+			string bmp = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bmp");
+			UI.Run(() => {
+				var form = UI.Start(frame);
+				UI.Get<CheckBox>(form, "chk_bw_pallete").Checked = true;
+				UI.Idle(form);
+				UI.Click(form, "m_crop_white");
+				var p = Processed(form);
+				Assert.Equal(new[] { 30, 20 }, new[] { p.GetLength(0), p.GetLength(1) });
+				Assert.True(p.Cast<byte>().All(v => v == 0));
+
+				UI.Choose(UI.Get<SaveFileDialog>(form, "saveFileDialog3"), bmp);
+				UI.Click(form, "m_save_bmp");
+				using (var saved = new Bitmap(bmp)) {
+					Assert.Equal(PixelFormat.Format8bppIndexed, saved.PixelFormat);
+					Assert.Equal(new Size(20, 30), saved.Size);
+					Assert.Equal(Color.FromArgb(0, 0, 0), saved.GetPixel(5, 5));
+				}
+				form.Close();
+			});
+		}
+
+		[Fact]
+		public void BadGeometryTurnsTheBoxSalmon()
+		{
+			UI.Run(() => {
+				var form = UI.Start(circle);
+				var dpi = UI.Get<ComboBox>(form, "txt_dpi_x");
+				var width = UI.Get<TextBox>(form, "txt_width");
+				var offset = UI.Get<TextBox>(form, "txt_offset_x");
+				width.Focus();
+				foreach (var bad in new[] { "20", "x" }) {
+					dpi.Text = bad;
+					Assert.Equal(Color.Salmon, dpi.BackColor);
+				}
+				foreach (var bad in new[] { "0", "100000", "x" }) {
+					width.Text = bad;
+					Assert.Equal(Color.Salmon, width.BackColor);
+				}
+				offset.Text = "x";
+				Assert.Equal(Color.Salmon, offset.BackColor);
+				UI.Idle(form);
+				Assert.Equal(new[] { 200f, 0f }, new[] { UI.Get<float>(form, "im_dpi_x"), UI.Get<float>(form, "im_offset_x") });
+				Assert.Equal(80, UI.Get<int>(form, "im_width"));
+				form.Close();
+			});
+		}
+
+		[Fact]
 		public void OpenReloadDropAndClose()
 		{
 			string square = UI.Picture("square.bmp", 30, 30, g => g.FillRectangle(Brushes.Black, 10, 10, 10, 10));

@@ -74,6 +74,7 @@ namespace image_to_gcode.Tests
 				ready.WaitOne();
 				Messages.Clear();
 				Answer = DialogResult.OK;
+				Settings.Reset();
 				work();
 				foreach (Form f in new List<Form>(Application.OpenForms.Count > 0 ? ToList(Application.OpenForms) : new List<Form>())) f.Dispose();
 			}

@@ -386,7 +386,9 @@ namespace image_to_gcode {
 
 		void LaserPresetTextChanged(System.Object sender, System.EventArgs e) {
 			//プリセットテキスト内容が変更された
-			if(laserPresetIdx != -1) {
+			// A text that comes with choosing another entry is no rename; Mono raises it before
+			// SelectionChangeCommitted.
+			if(laserPresetIdx != -1 && (laser_preset.SelectedIndex == -1 || laser_preset.SelectedIndex == laserPresetIdx)) {
 				laserPreset[laserPresetIdx].text = laser_preset.Text;
 				laser_preset.Items[laserPresetIdx] = laser_preset.Text;
 			}
@@ -432,7 +434,7 @@ namespace image_to_gcode {
 
 		void WirePresetTextChanged(System.Object sender, System.EventArgs e) {
 			//プリセットテキスト内容が変更された
-			if(wirePresetIdx != -1) {
+			if(wirePresetIdx != -1 && (wire_preset.SelectedIndex == -1 || wire_preset.SelectedIndex == wirePresetIdx)) {
 				// Renaming edits the selected preset in memory only; the name reaches disk when
 				// the selection next changes.
 				wirePreset[wirePresetIdx].text[0] = wire_preset.Text;
@@ -545,11 +547,12 @@ namespace image_to_gcode {
 					// The name is read before removal and put back as plain text, so the box still
 					// shows it after the entry is gone.
 					String str = (String)wire_preset.Items[wirePresetIdx];
-					wire_preset.Items.RemoveAt(wirePresetIdx);
+					int removed = wirePresetIdx;
 					wirePresetPath = null;
 					// With the index at -1 and no path, the next selection change skips the save
-					// step.
+					// step. It is set before the entry goes, since Mono changes the text then.
 					wirePresetIdx = -1;
+					wire_preset.Items.RemoveAt(removed);
 					wire_preset.Text = str;
 				} catch(System.Exception ex) {
 					MessageBox.Show(this, ex.Message, text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);

@@ -100,11 +100,11 @@ namespace image_to_gcode.Tests
 		/// Once a window of type T is shown, runs the action on it and closes it; the caller then
 		/// opens the window the way a user does.
 		/// </summary>
-		public static void WhenShown<T>(Action<T> action) where T : Form
+		public static void WhenShown<T>(Action<T> action, string title = null) where T : Form
 		{
 			var timer = new System.Windows.Forms.Timer { Interval = 100 };
 			timer.Tick += delegate {
-				var form = ToList(Application.OpenForms).OfType<T>().FirstOrDefault(f => f.Visible);
+				var form = ToList(Application.OpenForms).OfType<T>().FirstOrDefault(f => f.Visible && (title == null || f.Text == title));
 				if (form == null) return;
 				timer.Dispose();
 				try { action(form); } catch (Exception e) { failure = e; }
@@ -174,11 +174,28 @@ namespace image_to_gcode.Tests
 			if (item is ToolStripItem) ((ToolStripItem)item).PerformClick(); else ((Button)item).PerformClick();
 		}
 
+		// Under Xvfb no window manager marks a window active; this does it as one would.
+		[DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
+		[DllImport("libX11.so.6")] static extern IntPtr XInternAtom(IntPtr display, string name, bool only_if_exists);
+		[DllImport("libX11.so.6")] static extern IntPtr XDefaultRootWindow(IntPtr display);
+		[DllImport("libX11.so.6")] static extern int XChangeProperty(IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, IntPtr[] data, int elements);
+		[DllImport("libX11.so.6")] static extern int XFlush(IntPtr display);
+		static IntPtr display;
+
+		public static void Activate(Form form)
+		{
+			if (display == IntPtr.Zero) display = XOpenDisplay(IntPtr.Zero);
+			XChangeProperty(display, XDefaultRootWindow(display), XInternAtom(display, "_NET_ACTIVE_WINDOW", false), (IntPtr)33, 32, 0, new[] { form.Handle }, 1);
+			XFlush(display);
+			Until(() => Form.ActiveForm == form, 5);
+		}
+
 		/// <summary>Builds the main window as Program does and shows it.</summary>
 		public static Form0 Start(params string[] args)
 		{
 			var form = new Form0(args);
 			form.Show();
+			Activate(form);
 			Until(() => !Get<ToolStripMenuItem>(form, "m_reload").Enabled || Get<ToolStripMenuItem>(form, "m_gcode").Enabled);
 			Pump(100);
 			return form;

@@ -349,8 +349,9 @@ namespace image_to_gcode
 			wire_preset.SelectionChangeCommitted += WirePresetChanged;
 			
 			// High priority speeds up image processing and streaming, at the cost of other
-			// processes on the machine.
-			Process.GetCurrentProcess().PriorityClass=ProcessPriorityClass.High;
+			// processes on the machine. Where raising it needs a privilege the user lacks (any
+			// user but root on Linux), the program keeps its normal priority.
+			try { Process.GetCurrentProcess().PriorityClass=ProcessPriorityClass.High; } catch (System.ComponentModel.Win32Exception) {}
 			// The first command-line argument is opened like a dropped file. On failure, the
 			// dialog's previous file name is restored so that later dialogs do not start from a
 			// bad path.

@@ -754,6 +754,7 @@ namespace image_to_gcode
 			this.tableLayoutPanel32.Controls.Add(this.label5, 0, 0);
 			this.tableLayoutPanel32.Controls.Add(this.txt_laser_burn_time, 1, 0);
 			this.tableLayoutPanel32.Dock = DockStyle.Fill;
+			this.tableLayoutPanel32.Enabled = false;
 			this.tableLayoutPanel32.Margin = new Padding(16, 0, 0, 0);
 			this.tableLayoutPanel32.Name = "tableLayoutPanel32";
 			this.tableLayoutPanel32.RowCount = 1;
@@ -781,6 +782,7 @@ namespace image_to_gcode
 			this.tableLayoutPanel29.Controls.Add(this.label2, 0, 1);
 			this.tableLayoutPanel29.Controls.Add(this.txt_laser_speedup_dist, 1, 1);
 			this.tableLayoutPanel29.Dock = DockStyle.Fill;
+			this.tableLayoutPanel29.Enabled = false;
 			this.tableLayoutPanel29.Margin = new Padding(16, 0, 0, 0);
 			this.tableLayoutPanel29.Name = "tableLayoutPanel29";
 			this.tableLayoutPanel29.RowCount = 2;
@@ -941,6 +943,7 @@ namespace image_to_gcode
 			this.wire_unidir.Tag = "0";
 			this.wire_unidir.Text = "Unidirectional";
 			this.wire_right_to_left.AutoSize = true;
+			this.wire_right_to_left.Enabled = false;
 			this.wire_right_to_left.Margin = new Padding(19, 3, 3, 3);
 			this.wire_right_to_left.Name = "wire_right_to_left";
 			this.wire_right_to_left.Tag = "0";

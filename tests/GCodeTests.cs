@@ -180,12 +180,6 @@ namespace image_to_gcode.Tests
 			return path;
 		}
 
-		static void Drop(Form0 form, string path)
-		{
-			var data = new DataObject(DataFormats.FileDrop, new[] { path });
-			UI.Call(form, "Form0DragDrop", form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-		}
-
 		[Fact]
 		public void OpenChecksDrawsAndEstimatesAGCodeFile()
 		{
@@ -225,13 +219,13 @@ namespace image_to_gcode.Tests
 				foreach (var error in errors) {
 					var image = view.Image;
 					UI.Messages.Clear();
-					Drop(form, File("bad.nc", "G21\n" + error.Split('=')[0] + "\n"));
+					UI.Drop(form, File("bad.nc", "G21\n" + error.Split('=')[0] + "\n"));
 					Assert.Equal(new[] { "error: " + error.Split('=')[1] }, UI.Messages);
 					Assert.Same(image, view.Image);
 					Assert.Equal(picture, UI.Get<OpenFileDialog>(form, "openFileDialog1").FileName);
 				}
 				// A file with no motion at all is refused without a message.
-				Drop(form, File("still.nc", "G21\nM2\n"));
+				UI.Drop(form, File("still.nc", "G21\nM2\n"));
 				Assert.Equal(picture, UI.Get<OpenFileDialog>(form, "openFileDialog1").FileName);
 				form.Close();
 			});

@@ -76,7 +76,7 @@ namespace image_to_gcode.Tests
 				Answer = DialogResult.OK;
 				Settings.Reset();
 				work();
-				foreach (Form f in new List<Form>(Application.OpenForms.Count > 0 ? ToList(Application.OpenForms) : new List<Form>())) f.Dispose();
+				foreach (Form f in ToList(Application.OpenForms)) f.Dispose();
 			}
 		}
 
@@ -199,6 +199,13 @@ namespace image_to_gcode.Tests
 			Until(() => !Get<ToolStripMenuItem>(form, "m_reload").Enabled || Get<ToolStripMenuItem>(form, "m_gcode").Enabled);
 			Pump(100);
 			return form;
+		}
+
+		/// <summary>Drops one file on the window.</summary>
+		public static void Drop(Form0 form, string path)
+		{
+			var data = new DataObject(DataFormats.FileDrop, new[] { path });
+			Call(form, "Form0DragDrop", form, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
 		}
 
 		/// <summary>Waits until the background worker has no work left.</summary>

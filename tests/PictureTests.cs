@@ -216,12 +216,11 @@ namespace image_to_gcode.Tests
 				Assert.Equal("circle.nc", UI.Get<SaveFileDialog>(form, "saveFileDialog2").FileName);
 				Assert.True(UI.Get<ToolStripMenuItem>(form, "m_gcode").Enabled);
 
-				var drop = new DataObject(DataFormats.FileDrop, new[] { broken });
-				UI.Call(form, "Form0DragDrop", form, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+				UI.Drop(form, broken);
 				Assert.Single(UI.Messages);
 				Assert.Equal(circle, UI.Get<OpenFileDialog>(form, "openFileDialog1").FileName);
 
-				UI.Call(form, "Form0DragDrop", form, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { square }), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+				UI.Drop(form, square);
 				Assert.Equal(30, UI.Get<int>(form, "im_width"));
 				UI.Get<TrackBar>(form, "tbar_gamma").Value = 200;
 				UI.Click(form, "m_reload");

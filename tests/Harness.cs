@@ -153,11 +153,6 @@ namespace image_to_gcode.Tests
 			return (T)o.GetType().GetProperty(name, All).GetValue(o, null);
 		}
 
-		public static void Set(object o, string name, object value)
-		{
-			o.GetType().GetField(name, All).SetValue(o, value);
-		}
-
 		public static object Call(object o, string name, params object[] args)
 		{
 			try {

@@ -549,12 +549,15 @@ for (
 				var gcode_img = new Bitmap(1080, 1080, PixelFormat.Format32bppArgb);
 				int gcode_img_x=0, gcode_img_y=0;
 
-				var gcode_lines = gc_parse_file(openFileDialog1.FileName, ref gcode_img, 1080, ref gcode_img_x, ref gcode_img_y, ref _gcode);
+				// Parsed into a stream of its own: the worker drops _gcode when it stops.
+				MemoryStream gcode_file = null;
+				var gcode_lines = gc_parse_file(openFileDialog1.FileName, ref gcode_img, 1080, ref gcode_img_x, ref gcode_img_y, ref gcode_file);
 				// NaN from the parser means the file could not be read, and the current image is
 				// kept.
 				if(double.IsNaN(gcode_lines)) return false;
 				bWorker_flags |= 0x80;
 				while (backgroundWorker1.IsBusy) Application.DoEvents();
+				_gcode = gcode_file;
 
 				m_reload.Enabled = true;
 				m_gcode.Enabled = true;

@@ -227,6 +227,9 @@ namespace image_to_gcode.Tests
 				// A file with no motion at all is refused without a message.
 				UI.Drop(form, File("still.nc", "G21\nM2\n"));
 				Assert.Equal(picture, UI.Get<OpenFileDialog>(form, "openFileDialog1").FileName);
+				// A good file opened over the picture is kept once the picture's worker has stopped.
+				UI.Drop(form, File("after.nc", "G0X1\n"));
+				Assert.Equal("G0X1\n", UI.GCode(form));
 				form.Close();
 			});
 		}

@@ -448,13 +448,14 @@ namespace image_to_gcode {
 			//書き込み
 			if(wirePresetPath != null) {
 				// Saves the outgoing wire preset first; once the arrays are overwritten below, the
-				// edited speeds would be lost.
+				// edited tones and speeds would be lost.
 				using(StreamWriter sw = new StreamWriter(
 					wirePresetPath, false, System.Text.Encoding.Unicode)) {
 					sw.WriteLine(wirePreset[wirePresetIdx].text[0]);
 					for(i = 0; i < wire_n_color; i++) {
 						sw.WriteLine(String.Format(culture, "{0},{1:0.#}", (UInt32)wire_color[i], wire_speed[i]));
 						wirePreset[wirePresetIdx].speed[i] = wire_speed[i];
+						wirePreset[wirePresetIdx].color[i] = wire_color[i];
 					}
 				}
 			}

@@ -484,6 +484,7 @@ namespace image_to_gcode
 					for (int i = 0; i < wire_n_color; ++i) {
 						str.WriteLine(String.Format(culture, "{0},{1:0.#}", wire_color[i], wire_speed[i]));
 						wirePreset[wirePresetIdx].speed[i] = (float)wire_speed[i];
+						wirePreset[wirePresetIdx].color[i] = wire_color[i];
 					}
 				}
 			}

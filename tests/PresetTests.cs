@@ -112,6 +112,10 @@ namespace image_to_gcode.Tests
 					((Button)buttons["editPreset1"]).PerformClick();
 					Assert.Equal(new[] { "Do you want to save changes?" }, UI.Messages);
 					Assert.Equal("3000", speeds[1].Text);
+					// The edited tone comes back when the preset is chosen again.
+					Choose(box, "<default>", "WirePresetChanged", form);
+					Choose(box, "mine", "WirePresetChanged", form);
+					Assert.Equal((byte)240, UI.Get<byte[]>(form, "wire_color")[1]);
 
 					UI.Answer = DialogResult.Yes;
 					UI.Click(form, "deletePreset1");

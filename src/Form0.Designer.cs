@@ -206,15 +206,12 @@ namespace image_to_gcode
 			this.m_file.Name = "m_file";
 			this.m_file.Text = "&File";
 			this.m_open.Name = "m_open";
-			this.m_open.ShortcutKeys = Keys.Control | Keys.O;
 			this.m_open.Text = "&Open...";
 			this.m_open.Click += this.m_open_click;
 			this.m_reload.Name = "m_reload";
-			this.m_reload.ShortcutKeys = Keys.F5;
 			this.m_reload.Text = "&Reload";
 			this.m_reload.Click += this.m_reload_click;
 			this.m_gcode.Name = "m_gcode";
-			this.m_gcode.ShortcutKeys = Keys.Control | Keys.S;
 			this.m_gcode.Text = "&Save G-code...";
 			this.m_gcode.Click += this.m_gcode_click;
 			this.m_close.Name = "m_close";
@@ -234,7 +231,6 @@ namespace image_to_gcode
 			this.m_image.DropDownOpening += this.m_image_drop_down_opening;
 			this.m_image.DropDownClosed += this.m_image_drop_down_closed;
 			this.m_clipboard.Name = "m_clipboard";
-			this.m_clipboard.ShortcutKeys = Keys.Control | Keys.V;
 			this.m_clipboard.Text = "From &clipboard";
 			this.m_clipboard.Click += this.m_clipboard_click;
 			this.m_save_bmp.Name = "m_save_bmp";

@@ -410,6 +410,7 @@ namespace image_to_gcode
 			this.g_threshold.Controls.Add(this.tbar_threshold, 1, 0);
 			this.g_threshold.Controls.Add(this.v_threshold, 2, 0);
 			this.g_threshold.Dock = DockStyle.Fill;
+			this.g_threshold.Enabled = false;
 			this.g_threshold.Name = "g_threshold";
 			this.g_threshold.RowCount = 1;
 			this.l_threshold.Anchor = AnchorStyles.Left;
@@ -706,9 +707,11 @@ namespace image_to_gcode
 			this.l_laser_pwr.AutoSize = true;
 			this.l_laser_pwr.Name = "l_laser_pwr";
 			this.l_laser_pwr.Text = "Power (S):";
+			this.l_laser_pwr.Visible = false;
 			this.txt_laser_pwr.Dock = DockStyle.Fill;
 			this.txt_laser_pwr.Name = "txt_laser_pwr";
 			this.txt_laser_pwr.Tag = "000";
+			this.txt_laser_pwr.Visible = false;
 			this.tableLayoutPanel23.AutoSize = true;
 			this.tableLayoutPanel23.ColumnCount = 4;
 			this.tableLayoutPanel23.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 25F));

@@ -25,6 +25,7 @@ namespace image_to_gcode.Tests
 					UI.Get<ComboBox>(form, "comb_wire_clean_strip").SelectedIndex = 2;
 					UI.Get<RadioButton>(form, "wire_clean_strategy_dist").Checked = true;
 					UI.Get<CheckBox>(form, "checkBox2").Checked = false;
+					UI.Get<CheckBox>(form, "chk_bw_pallete").Checked = false;
 					UI.Get<TextBox[]>(form, "laserTextBox")[0].Text = "77";
 					UI.Click(form, "m_exit");
 					Assert.Contains("240,77", File.ReadAllLines(presets));
@@ -39,6 +40,9 @@ namespace image_to_gcode.Tests
 					Assert.True(UI.Get<RadioButton>(form, "wire_clean_strategy_dist").Checked);
 					Assert.False(UI.Get<CheckBox>(form, "checkBox2").Checked);
 					Assert.Equal("77", UI.Get<TextBox[]>(form, "laserTextBox")[0].Text);
+					UI.Click(form, "m_engrave");
+					Assert.False(UI.Get<Control>(form, "g_threshold").Enabled || UI.Get<Control>(form, "txt_laser_pwr").Visible);
+					Assert.True(UI.Get<Control>(form, "tableLayoutPanel23").Visible);
 					form.Close();
 				});
 			} finally {

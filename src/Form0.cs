@@ -458,6 +458,10 @@ namespace image_to_gcode
 			Properties.Settings.Default.wire_spd_31  = wire_speed[30]; Properties.Settings.Default.wire_tint_31  = wire_color[30];
 			Properties.Settings.Default.wire_spd_32  = wire_speed[31]; Properties.Settings.Default.wire_tint_32  = wire_color[31];
 			
+			// Mono writes a string setting that was never set and still holds its default as an
+			// empty value, so these two are set to themselves to be written as they are.
+			Properties.Settings.Default.app_language = Properties.Settings.Default.app_language;
+			Properties.Settings.Default.serial_portName = Properties.Settings.Default.serial_portName;
 			// Save runs before the preset files are written, so an I/O error while writing a
 			// preset file cannot lose the settings.
 			Properties.Settings.Default.Save();

@@ -43,7 +43,11 @@ namespace image_to_gcode.Tests
 					UI.Click(form, "m_engrave");
 					Assert.False(UI.Get<Control>(form, "g_threshold").Enabled || UI.Get<Control>(form, "txt_laser_pwr").Visible);
 					Assert.True(UI.Get<Control>(form, "tableLayoutPanel23").Visible);
-					form.Close();
+					// String settings still at their defaults are kept across a second exit too.
+					UI.Click(form, "m_exit");
+					UI.Settings.Reload();
+					Assert.Equal(new object[] { "null", "COM1", "<default>", "<default>" },
+						new[] { "app_language", "serial_portName", "laser_tint_preset", "wire_tint_preset" }.Select(n => UI.Settings[n]));
 				});
 			} finally {
 				File.WriteAllText(presets, defaults);

@@ -88,7 +88,8 @@ namespace image_to_gcode
 			float scale = zoom / 100f;
 			float left = (ClientSize.Width - shown.Width * scale) / 2 + scroll.X;
 			float top = (ClientSize.Height - shown.Height * scale) / 2 + scroll.Y;
-			e.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
+			// Smooth below 100 %, so that one-pixel lines of a tool path do not drop out.
+			e.Graphics.InterpolationMode = zoom < 100 ? System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic : System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
 			e.Graphics.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.Half;
 			e.Graphics.DrawImage(shown, left, top, shown.Width * scale, shown.Height * scale);
 			float x = left + origin.X * scale, y = top + origin.Y * scale;

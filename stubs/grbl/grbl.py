@@ -7,6 +7,9 @@ gets is appended to the log file.
 
     python3 stubs/grbl/grbl.py [--link /dev/ttyUSB0] [--log grbl.log]
 
+As a device's port does, each opening of the port starts with no input left from before: while
+the port is closed, what the program left unread is dropped.
+
 Mono needs stubs/grbl/modemlines.so preloaded to open a pseudo-terminal (see the README).
 """
 import argparse
@@ -14,6 +17,8 @@ import os
 import re
 import signal
 import sys
+import termios
+import time
 import tty
 
 BANNER = b"\r\nGrbl 1.1h ['$' for help]\r\n"
@@ -69,17 +74,29 @@ def main():
 
     master, slave = os.openpty()
     tty.setraw(slave)
+    name = os.ttyname(slave)
+    # Only the program holds the port open, so that reading fails while it is closed.
+    os.close(slave)
     if os.path.islink(args.link):
         os.unlink(args.link)
-    os.symlink(os.ttyname(slave), args.link)
+    os.symlink(name, args.link)
     signal.signal(signal.SIGTERM, lambda *_: sys.exit(0))
     settings = dict(SETTINGS)
     line = b""
     try:
         with open(args.log, "a") as log:
-            print("GRBL stand-in on %s (%s)" % (args.link, os.ttyname(slave)), flush=True)
+            print("GRBL stand-in on %s (%s)" % (args.link, name), flush=True)
             while True:
-                data = os.read(master, 1024)
+                try:
+                    data = os.read(master, 1024)
+                except OSError:
+                    # The port is closed: drop the answers that the program left unread.
+                    port = os.open(name, os.O_RDWR | os.O_NOCTTY)
+                    termios.tcflush(port, termios.TCIFLUSH)
+                    os.close(port)
+                    line = b""
+                    time.sleep(0.05)
+                    continue
                 out = b""
                 for byte in data:
                     c = bytes([byte])

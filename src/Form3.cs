@@ -69,15 +69,16 @@ namespace image_to_gcode
 				speeds[i].TextChanged += RowChanged;
 				table.Controls.Add(tones[i], 0, i);
 				table.Controls.Add(speeds[i], 1, i);
-				paint(i, color[i]);
+				paint(tones[i], color[i]);
+				paint(speeds[i], color[i]);
 			}
 			changed = false;
 		}
 
-		void paint(int i, byte tone)
+		static void paint(TextBox box, byte tone)
 		{
-			tones[i].BackColor = speeds[i].BackColor = Color.FromArgb(tone, tone, tone);
-			tones[i].ForeColor = speeds[i].ForeColor = tone < 128 ? Color.White : Color.Black;
+			box.BackColor = Color.FromArgb(tone, tone, tone);
+			box.ForeColor = tone < 128 ? Color.White : Color.Black;
 		}
 
 		/// <summary>
@@ -93,7 +94,8 @@ namespace image_to_gcode
 				float f;
 				if (byte.TryParse(tones[i].Text, out tone) && tone < above && (i > 0 || tone == 255)) {
 					above = tone;
-					paint(i, tone);
+					paint(tones[i], tone);
+					paint(speeds[i], tone);
 				} else {
 					tones[i].BackColor = Color.Salmon;
 					ok = false;
@@ -119,8 +121,7 @@ namespace image_to_gcode
 				color[i] = byte.Parse(tones[i].Text);
 				speed[i] = float.Parse(speeds[i].Text);
 				boxes[i].Text = speed[i].ToString();
-				boxes[i].BackColor = Color.FromArgb(color[i], color[i], color[i]);
-				boxes[i].ForeColor = color[i] < 128 ? Color.White : Color.Black;
+				paint(boxes[i], color[i]);
 			}
 			changed = false;
 			return true;

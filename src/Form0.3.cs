@@ -199,10 +199,10 @@ namespace image_to_gcode {
 					}
 					canvas_height = _cWidth;
 					canvas_width = _cHeight;
-					// Width and height trade places after a quarter turn; bitmap is read for these
-					// sizes, not grayscale.
-					im_height = bitmap.Width;
-					im_width = bitmap.Height;
+					// Width and height trade places after a quarter turn, whatever size was set.
+					int height = im_height;
+					im_height = im_width;
+					im_width = height;
 					im_aspect_ratio = (im_width / im_dpi_x) / (im_height / im_dpi_y);
 				}
 			} else {	//反転操作

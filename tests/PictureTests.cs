@@ -147,6 +147,12 @@ namespace image_to_gcode.Tests
 				Assert.Equal("-4", UI.Get<TextBox>(form, "txt_offset_y").Text);
 				UI.Idle(form);
 				Assert.Equal(new Point(20, 40), UI.Get<ImageBox>(form, "imageBox1").Origin);
+				// Two quarter turns at once, before the preview is rebuilt, keep the size.
+				var rotate = (Button)UI.Get<Control>(form, "tableLayoutPanel6").Controls.Find("rotate_90", true)[0];
+				rotate.PerformClick();
+				rotate.PerformClick();
+				p = Processed(form);
+				Assert.Equal(new[] { 80, 40 }, new[] { p.GetLength(0), p.GetLength(1) });
 				form.Close();
 			});
 		}

@@ -378,30 +378,29 @@ namespace image_to_gcode
 			}
 			if (chk_sharpen_filter.Checked)
 			{
-				// prev_row keeps the unsharpened values of the row above, because that row has
-				// already been overwritten in place.
+				// prev_row keeps the unsharpened values of the row above and this_row those of the
+				// current row, because both are overwritten in place.
 				byte[] prev_row = new byte[img_width];
+				byte[] this_row = new byte[img_width];
 				for (int row = 0; row < img_height; row++)
 				{
 					byte* line = (byte*)(void*)(data.Scan0 + row * data.Stride);
 					// When row is the last row this points past the image, but it is read only
 					// while row < img_height - 1.
 					byte* next_line = (byte*)(void*)(data.Scan0 + (row + 1) * data.Stride);
+					for (int col = 0; col < img_width; col++) this_row[col] = line[col];
 					for (int col = 0; col < img_width; col++)
 					{
-						prev_row[col] = line[col];
 						// This is a 3x3 kernel with 9 at the centre and -1 at each neighbour, so a
 						// flat area keeps its value. At the edges the missing neighbours are
 						// skipped and those pixels get brighter.
-						int sum = prev_row[col] * 9;
+						int sum = this_row[col] * 9;
 						if (row > 0)
 						{
 							if (col > 0)
 							{
 								sum -= prev_row[col - 1];
 							}
-							// prev_row[col] now holds this row's value, not the value of the row
-							// above, so the upper centre term subtracts the current pixel.
 							sum -= prev_row[col];
 							if (col < img_width - 1)
 							{
@@ -410,7 +409,7 @@ namespace image_to_gcode
 						}
 						if (col > 0)
 						{
-							sum -= line[col - 1];
+							sum -= this_row[col - 1];
 						}
 						if (col < img_width - 1)
 						{
@@ -438,6 +437,7 @@ namespace image_to_gcode
 						}
 						line[col] = (byte)sum;
 					}
+					this_row.CopyTo(prev_row, 0);
 					toolStripProgressBar0.PerformStep();
 					if (bWorker_flags > 0)
 					{

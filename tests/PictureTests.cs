@@ -67,6 +67,11 @@ namespace image_to_gcode.Tests
 				p = Processed(form);
 				Assert.Equal(flat[1, 100], p[1, 100]);
 				Assert.NotEqual(flat[0, 100], p[0, 100]);
+				// A gray line across white rows turns black, and the rows beside it stay white.
+				UI.Drop(form, UI.Picture("line.png", 20, 20, g => g.FillRectangle(new SolidBrush(Color.FromArgb(200, 200, 200)), 0, 10, 20, 1)));
+				UI.Get<CheckBox>(form, "chk_sharpen_filter").Checked = true;
+				p = Processed(form);
+				for (int x = 1; x < 19; x++) Assert.Equal(new byte[] { 255, 0, 255 }, new[] { p[9, x], p[10, x], p[11, x] });
 				form.Close();
 			});
 		}

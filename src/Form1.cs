@@ -179,7 +179,7 @@ namespace image_to_gcode
             }
             catch (Exception Exc)
             {
-                MessageBox.Show(this, Exc.Message, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error);
+                WindowThread.Run(this, () => MessageBox.Show(this, Exc.Message, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
                 return;
             }
 
@@ -199,7 +199,7 @@ namespace image_to_gcode
             // Still zero means no "[OPT:" reply arrived, so streaming cannot be paced.
             if (rxBufferSize == 0)
             {
-                MessageBox.Show(this, text[83], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error);
+                WindowThread.Run(this, () => MessageBox.Show(this, text[83], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
                 return;
             }
 
@@ -210,7 +210,7 @@ namespace image_to_gcode
             // Progress is measured in bytes, and each line advances it by the same length charged
             // to the buffer count.
             progressBar1.Maximum = (int)_gcode.Length;
-            button2.Enabled = button1.Enabled = true;
+            WindowThread.Run(this, () => button2.Enabled = button1.Enabled = true);
 
             string line;
             StreamReader sr = new StreamReader(_gcode);
@@ -240,12 +240,13 @@ namespace image_to_gcode
                     }
                     while (sum_c_line > rxBufferSize || serialPort1.BytesToRead > 0);
                     serialPort1.Write(line + '\n');
-                    progressBar1.Value += len;
+                    // The last line may have no line end, so the bar stops at its maximum.
+                    progressBar1.Value = Math.Min(progressBar1.Value + len, progressBar1.Maximum);
                 }
             }
             catch (Exception)
             {
-                MessageBox.Show(this, text[84], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error);
+                WindowThread.Run(this, () => MessageBox.Show(this, text[84], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
                 return;
             }
         }
@@ -288,7 +289,7 @@ namespace image_to_gcode
                 // A failed write cancels the worker so the retry loop stops instead of trying
                 // again.
                 backgroundWorker1.CancelAsync();
-                MessageBox.Show(this, text[84], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error);
+                WindowThread.Run(this, () => MessageBox.Show(this, text[84], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
                 t.Stop();
                 return;
             }
@@ -337,7 +338,7 @@ namespace image_to_gcode
                 }
                 else if (buf.StartsWith("error:")) {
                     backgroundWorker1.CancelAsync();
-                    MessageBox.Show(this, buf, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    WindowThread.Run(this, () => MessageBox.Show(this, buf, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
                 }
                 else if (buf.StartsWith("[OPT:")) {
 	                // For example, "[OPT:V,15,128]" trims to "OPT:V,15,128" and splits on commas,

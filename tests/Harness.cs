@@ -91,7 +91,8 @@ namespace image_to_gcode.Tests
 		{
 			foreach (Form f in ToList(Application.OpenForms)) {
 				if (f.GetType().Name != "MessageBoxForm") continue;
-				lock (Messages) Messages.Add((string)f.GetType().GetField("msgbox_text", All).GetValue(f));
+				// A box that a worker opens on its own thread is marked, so that the test sees it.
+				lock (Messages) Messages.Add((f.InvokeRequired ? "off the window thread: " : "") + (string)f.GetType().GetField("msgbox_text", All).GetValue(f));
 				f.DialogResult = Answer;
 			}
 		}

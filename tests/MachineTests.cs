@@ -67,6 +67,13 @@ namespace image_to_gcode.Tests
 				UI.Click(form, "t_send");
 				Assert.Empty(UI.Messages);
 				Assert.Equal(gcode, grbl.Lines.Where(l => l != "$I"));
+				// A file whose last line has no line end goes out whole, with no error.
+				string file = Path.Combine(Path.GetTempPath(), "open.nc");
+				File.WriteAllText(file, "G0X1\nG0X2");
+				UI.Drop(form, file);
+				UI.Click(form, "t_send");
+				Assert.Empty(UI.Messages);
+				Assert.Equal(gcode.Concat(new[] { "G0X1", "G0X2" }), grbl.Lines.Where(l => l != "$I"));
 				form.Close();
 			});
 		}

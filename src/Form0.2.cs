@@ -39,10 +39,10 @@ namespace image_to_gcode
 				// position at the end.
 				_gcode.Seek(0, SeekOrigin.Begin);
 				try {
-					var file = new FileStream(saveFileDialog2.FileName, FileMode.Create, FileAccess.Write);
-					_gcode.CopyTo(file);
-					file.Flush(true);
-					file.Close();
+					using (var file = new FileStream(saveFileDialog2.FileName, FileMode.Create, FileAccess.Write)) {
+						_gcode.CopyTo(file);
+						file.Flush(true);
+					}
 					MessageBox.Show(this, text[109], "image2gcode", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				} catch (Exception e) {
 					MessageBox.Show(this, e.Message, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -429,7 +429,7 @@ for (
 			// file. The match is a substring test, so a fragment such as ".jp" also passes.
 			string ext = Path.GetExtension(openFileDialog1.FileName).ToLower();
 			if (
-			  ".bmp.jpg.jpeg.jpe.png".Contains(ext) ||
+			  ext != "" && ".bmp.jpg.jpeg.jpe.png".Contains(ext) ||
 			  fromClipboard
 			) {
 				Image original;
@@ -490,6 +490,7 @@ for (
 					}
 				}
 				grayscale.UnlockBits(dst_bmd);
+				dst.UnlockBits(src_bmd);
 				dst.Dispose();
 
 				m_reload.Enabled = !(fromClipboard);

@@ -96,6 +96,7 @@ namespace image_to_gcode
 								// and the merged flags still hold bit 1 for the rebuild.
 								if (bWorker_flags > 0)
 								{
+									rgb_bitmap.Dispose();
 									continue;
 								}
 								bitmap = new Bitmap(img_width, img_height, PixelFormat.Format8bppIndexed);
@@ -119,6 +120,7 @@ namespace image_to_gcode
 									}
 								}
 								bitmap.UnlockBits(dst_data);
+								rgb_bitmap.UnlockBits(src_data);
 								rgb_bitmap.Dispose();
 								if (bWorker_flags > 0)
 								{

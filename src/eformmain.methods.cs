@@ -763,6 +763,8 @@ namespace image_to_gcode
 							{
 								((IDisposable)graphics).Dispose();
 							}
+							array3[0].Dispose();
+							array3[1].Dispose();
 						}
 						// The buffered data is discarded before the base stream is rewound;
 						// otherwise leftover buffered state from the reader could interfere with

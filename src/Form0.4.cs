@@ -1140,6 +1140,8 @@ namespace image_to_gcode
 				}
 				catch (Exception)
 				{
+					// The window's layout resumes even when a width entry fails.
+					this.tableLayoutPanel1.ResumeLayout(true);
 				}
 			}
 		}

@@ -20,7 +20,7 @@ namespace image_to_gcode
 
 		// Work requests for BackgroundWorker1DoWork: 1 picture, 2 G-code, 4 status, 8 origin,
 		// 0x80 stop.
-		volatile byte bWorker_flags;
+		volatile int bWorker_flags;
 		volatile bool bWorker_isBusy;
 		// 0 engrave (laser), 1 burn (hot wire).
 		byte app_mode;

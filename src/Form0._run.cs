@@ -25,11 +25,10 @@ namespace image_to_gcode
 				byte flags = 0;
 				for (;;)
 				{
-					// Merge new requests before clearing the shared field, so a request arriving
-					// while a stage runs is not lost; a stage clears its own bit only after it
-					// finishes without a new request.
-					flags = (byte)(flags | bWorker_flags);
-					bWorker_flags = 0;
+					// Take and clear the shared field in one step and merge it, so a request
+					// arriving meanwhile or while a stage runs is not lost; a stage clears its own
+					// bit only after it finishes without a new request.
+					flags = (byte)(flags | Interlocked.Exchange(ref bWorker_flags, 0));
 					if ((flags & 128) > 0)
 					{
 						break;

@@ -209,7 +209,7 @@ namespace image_to_gcode.Tests
 		{
 			int quiet = 0;
 			Until(() => {
-				bool idle = Get<byte>(form, "bWorker_flags") == 0 && !Get<bool>(form, "bWorker_isBusy");
+				bool idle = Get<int>(form, "bWorker_flags") == 0 && !Get<bool>(form, "bWorker_isBusy");
 				quiet = idle ? quiet + 1 : 0;
 				return quiet > 5;
 			}, 60);

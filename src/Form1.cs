@@ -179,7 +179,7 @@ namespace image_to_gcode
             }
             catch (Exception Exc)
             {
-                WindowThread.Run(this, () => MessageBox.Show(this, Exc.Message, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
+                ShowError(Exc.Message);
                 return;
             }
 
@@ -199,7 +199,7 @@ namespace image_to_gcode
             // Still zero means no "[OPT:" reply arrived, so streaming cannot be paced.
             if (rxBufferSize == 0)
             {
-                WindowThread.Run(this, () => MessageBox.Show(this, text[83], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
+                ShowError(text[83]);
                 return;
             }
 
@@ -246,7 +246,7 @@ namespace image_to_gcode
             }
             catch (Exception)
             {
-                WindowThread.Run(this, () => MessageBox.Show(this, text[84], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
+                ShowError(text[84]);
                 return;
             }
         }
@@ -264,6 +264,12 @@ namespace image_to_gcode
             // Runs after every exit path of the worker, including open failures and cancels, so
             // the port is closed and the form dismissed.
             Close();
+        }
+
+        // The worker's error boxes open on the window's thread.
+        void ShowError(string message)
+        {
+            WindowThread.Run(this, () => MessageBox.Show(this, message, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
         }
 
         private void wait_build_info(double timeout)
@@ -289,7 +295,7 @@ namespace image_to_gcode
                 // A failed write cancels the worker so the retry loop stops instead of trying
                 // again.
                 backgroundWorker1.CancelAsync();
-                WindowThread.Run(this, () => MessageBox.Show(this, text[84], text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
+                ShowError(text[84]);
                 t.Stop();
                 return;
             }
@@ -338,7 +344,7 @@ namespace image_to_gcode
                 }
                 else if (buf.StartsWith("error:")) {
                     backgroundWorker1.CancelAsync();
-                    WindowThread.Run(this, () => MessageBox.Show(this, buf, text[72], MessageBoxButtons.OK, MessageBoxIcon.Error));
+                    ShowError(buf);
                 }
                 else if (buf.StartsWith("[OPT:")) {
 	                // For example, "[OPT:V,15,128]" trims to "OPT:V,15,128" and splits on commas,

@@ -1136,9 +1136,11 @@ namespace image_to_gcode
 					this.wire_clean_strategy_dist.Text = this.text[65];
 					this.l_wire_rows_count.Text = this.text[66];
 					this.l_wire_dist.Text = this.text[67];
-					this.tableLayoutPanel1.ResumeLayout(true);
 				}
 				catch (Exception)
+				{
+				}
+				finally
 				{
 					// The window's layout resumes even when a width entry fails.
 					this.tableLayoutPanel1.ResumeLayout(true);

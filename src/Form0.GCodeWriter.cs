@@ -9,57 +9,55 @@ using Microsoft.VisualBasic;
 
 namespace image_to_gcode
 {
-	// Token: 0x02000005 RID: 5
 	public partial class Form0 : Form
 	{
-		// Token: 0x0600002F RID: 47 RVA: 0x00004C84 File Offset: 0x00002E84
 		private unsafe bool gc_create_code(ref BitmapData bData, ref Form0.engrave_params param, ref MemoryStream gcode)
 		{
 			// Engraving mode: emits G-code for one pixel row at a time, reading the 8-bit indexed
 			// bitmap through bData; a pixel value of 255 is blank and is never burned. Returns
 			// false as soon as bWorker_flags becomes positive, leaving the stream half written.
 			StreamWriter streamWriter = new StreamWriter(gcode);
-			int num = this.im_height;
-			int num2 = this.im_width;
-			float num3 = this.im_offset_x;
-			float num4 = -this.im_offset_y;
-			float num5 = this.im_dpi_x / MM_PER_INCH;
-			float num6 = this.im_dpi_y / MM_PER_INCH;
+			int height = this.im_height;
+			int width = this.im_width;
+			float origin_x = this.im_offset_x;
+			float origin_y = -this.im_offset_y;
+			float dots_per_mm_x = this.im_dpi_x / MM_PER_INCH;
+			float dots_per_mm_y = this.im_dpi_y / MM_PER_INCH;
 			// Time in seconds to reach param.speed at param.accel; speed is per minute and accel
 			// per second squared, hence the 3600. Example: speed 3000, accel 500 gives
 			// 3000/(500*3600) = 0.00167 s.
-			float num7 = param.speed / (param.accel * 3600f);
+			float accel_time = param.speed / (param.accel * 3600f);
 			// Run-up distance added before and after each burned stretch so the head is at full
 			// speed while burning; it is half of v*t scaled by 1.77. Example with the values
 			// above: 0.00167*0.5*3000*1.77 = 4.4 mm.
-			float num8 = num7 * 0.5f * param.speed * 1.77f;
+			float run_up = accel_time * 0.5f * param.speed * 1.77f;
 			// Power by palette index, zero for any shade not listed in param.color; powers above
 			// 255 are capped at 255, because S is written on a 0..255 scale.
-			float[] array = new float[256];
+			float[] tone_power = new float[256];
 			checked
 			{
-				float num9;
-				for (int i = 0; i < (int)param.n_color; i++)
+				float x;
+				for (int i = 0; i < param.n_color; i++)
 				{
-					num9 = param.power[i];
-					if (num9 > 255f)
+					x = param.power[i];
+					if (x > 255f)
 					{
-						array[(int)param.color[i]] = 255f;
+						tone_power[param.color[i]] = 255f;
 					}
 					else
 					{
-						array[(int)param.color[i]] = num9;
+						tone_power[param.color[i]] = x;
 					}
 				}
-				byte b;
-				byte b2;
-				bool flag = true;
+				byte shade;
+				byte pixel;
+				bool forward = true;
 				// Last emitted X position. It starts far away, so the first row never matches it
 				// and always gets an explicit X move.
-				float num10 = 1E+38f;
+				float last_x = 1E+38f;
 				// Remaining repeats of the current row; each row is traced param.passes times
 				// before moving on.
-				int num11 = param.passes;
+				int passes_left = param.passes;
 				this.im_black_pixels_count = 0;
 				streamWriter.Write("G21G90G17G40G49G94\n");
 				streamWriter.Write("T1M6\n");
@@ -79,11 +77,11 @@ namespace image_to_gcode
 					streamWriter.Write(string.Format(this.culture, "G1F{0:0.#}X{1:0.###}\n", new object[]
 					{
 						this.settings.contour_speed,
-						this.im_offset_x + (float)this.im_width / (this.im_dpi_x / MM_PER_INCH)
+						this.im_offset_x + this.im_width / (this.im_dpi_x / MM_PER_INCH)
 					}));
 					streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 					{
-						-this.im_offset_y - (float)this.im_height / (this.im_dpi_y / MM_PER_INCH)
+						-this.im_offset_y - this.im_height / (this.im_dpi_y / MM_PER_INCH)
 					}));
 					streamWriter.Write(string.Format(this.culture, "X{0:0.###}\n", new object[]
 					{
@@ -100,18 +98,18 @@ namespace image_to_gcode
 					// Mode 2 outlines only the bounding box of the non-blank pixels. The sentinels
 					// stay at int.MaxValue/MinValue when every pixel is blank, and then no outline
 					// is written.
-					int num12 = int.MaxValue;
-					int num13 = int.MinValue;
-					int num14 = int.MaxValue;
-					int num15 = int.MinValue;
+					int min_col = int.MaxValue;
+					int max_col = int.MinValue;
+					int min_row = int.MaxValue;
+					int max_row = int.MinValue;
 					for (int j = 0; j < this.im_height; j++)
 					{
-						byte* ptr = (byte*)(void*)(bData.Scan0 + j * bData.Stride);
+						byte* ptr = (byte*)(bData.Scan0 + j * bData.Stride);
 						for (int k = 0; k < this.im_width; k++)
 						{
 							if (ptr[k] != 255)
 							{
-								num12 = Math.Min(num12, k);
+								min_col = Math.Min(min_col, k);
 								// Once the first inked pixel is found, the row is scanned from its
 								// right end for the last one; the break after this ends the row,
 								// so each row is visited at most twice.
@@ -120,29 +118,29 @@ namespace image_to_gcode
 								{
 									if (ptr[k] != 255)
 									{
-										num13 = Math.Max(num13, k);
+										max_col = Math.Max(max_col, k);
 										break;
 									}
 									k--;
 								}
-								num14 = Math.Min(num14, j);
-								num15 = Math.Max(num15, j);
+								min_row = Math.Min(min_row, j);
+								max_row = Math.Max(max_row, j);
 								break;
 							}
 						}
 					}
-					if (num12 != int.MaxValue && num13 != int.MinValue && num14 != int.MaxValue && num15 != int.MinValue)
+					if (min_col != int.MaxValue && max_col != int.MinValue && min_row != int.MaxValue && max_row != int.MinValue)
 					{
 						// The +0.5 places the outline on pixel centres. Example at 254 dpi (10
 						// px/mm): column 3 maps to 0.35 mm.
-						float num16 = ((float)num12 + 0.5f) / (this.im_dpi_x / MM_PER_INCH);
-						float num17 = ((float)num13 + 0.5f) / (this.im_dpi_x / MM_PER_INCH);
-						float num18 = ((float)num14 + 0.5f) / (this.im_dpi_y / MM_PER_INCH);
-						float num19 = ((float)num15 + 0.5f) / (this.im_dpi_y / MM_PER_INCH);
+						float left_mm = (min_col + 0.5f) / (this.im_dpi_x / MM_PER_INCH);
+						float right_mm = (max_col + 0.5f) / (this.im_dpi_x / MM_PER_INCH);
+						float top_mm = (min_row + 0.5f) / (this.im_dpi_y / MM_PER_INCH);
+						float bottom_mm = (max_row + 0.5f) / (this.im_dpi_y / MM_PER_INCH);
 						streamWriter.Write(string.Format(this.culture, "G0Y{0:0.###}X{1:0.###}\n", new object[]
 						{
-							-this.im_offset_y - num18,
-							this.im_offset_x + num16
+							-this.im_offset_y - top_mm,
+							this.im_offset_x + left_mm
 						}));
 						streamWriter.Write(string.Format(this.culture, "S{0:0.#}M3\n", new object[]
 						{
@@ -151,19 +149,19 @@ namespace image_to_gcode
 						streamWriter.Write(string.Format(this.culture, "G1F{0:0.#}X{1:0.###}\n", new object[]
 						{
 							this.settings.contour_speed,
-							this.im_offset_x + num17
+							this.im_offset_x + right_mm
 						}));
 						streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 						{
-							-this.im_offset_y - num19
+							-this.im_offset_y - bottom_mm
 						}));
 						streamWriter.Write(string.Format(this.culture, "X{0:0.###}\n", new object[]
 						{
-							this.im_offset_x + num16
+							this.im_offset_x + left_mm
 						}));
 						streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 						{
-							-this.im_offset_y - num18
+							-this.im_offset_y - top_mm
 						}));
 						streamWriter.Write("M5\nM0\n");
 					}
@@ -173,76 +171,76 @@ namespace image_to_gcode
 				if (param.scan_dot)
 				{
 					streamWriter.Write("S0M3\n");
-					for (int l = 0; l < num; l++)
+					for (int row = 0; row < height; row++)
 					{
-						byte* ptr2 = (byte*)(void*)(bData.Scan0 + l * bData.Stride);
+						byte* ptr = (byte*)(bData.Scan0 + row * bData.Stride);
 						// Row Y goes downward from the offset, through pixel centres. The nullable
 						// is cleared after the first inked pixel, and null later means "this row
 						// emitted motion".
-						float? num20 = new float?(num4 - ((float)l + 0.5f) / num6);
-						for (int m = 0; m < num2; m++)
+						float? row_y = origin_y - (row + 0.5f) / dots_per_mm_y;
+						for (int col = 0; col < width; col++)
 						{
-							// flag is true for left-to-right rows. Right-to-left rows read pixels
+							// forward is true for left-to-right rows. Right-to-left rows read pixels
 							// mirrored and measure positions from the right edge, which is why
-							// they use num2 - m.
-							if (flag)
+							// they use width - col.
+							if (forward)
 							{
-								b = ptr2[m];
+								shade = ptr[col];
 							}
 							else
 							{
-								b = ptr2[num2 - m - 1];
+								shade = ptr[width - col - 1];
 							}
-							if (b != 255)
+							if (shade != 255)
 							{
-								if (num20 != null)
+								if (row_y != null)
 								{
-									if (flag)
+									if (forward)
 									{
 										// The approach point sits one run-up distance before the
 										// first pixel, so the head can reach speed before the
 										// laser fires. The offset shifts it in the direction of
 										// travel.
-										num9 = num3 + (float)m / num5 - num8 + param.offset;
+										x = origin_x + col / dots_per_mm_x - run_up + param.offset;
 									}
 									else
 									{
-										num9 = num3 + (float)(num2 - m) / num5 + num8 - param.offset;
+										x = origin_x + (width - col) / dots_per_mm_x + run_up - param.offset;
 									}
 									// When the previous row already ended at this X, only Y moves;
 									// this saves a redundant X rapid between bidirectional rows.
-									if (num9 != num10)
+									if (x != last_x)
 									{
 										streamWriter.Write(string.Format(this.culture, "G0X{0:0.###}\n", new object[]
 										{
-											num9
+											x
 										}));
 										streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 										{
-											num20
+											row_y
 										}));
 									}
 									else
 									{
 										streamWriter.Write(string.Format(this.culture, "G0Y{0:0.###}\n", new object[]
 										{
-											num20
+											row_y
 										}));
 									}
 									streamWriter.Write(string.Format(this.culture, "G1F{0:0.#}\n", new object[]
 									{
 										param.speed
 									}));
-									num10 = num9;
-									num20 = null;
+									last_x = x;
+									row_y = null;
 								}
-								if (flag)
+								if (forward)
 								{
-									num9 = num3 + (float)m / num5 + param.offset;
+									x = origin_x + col / dots_per_mm_x + param.offset;
 								}
 								else
 								{
-									num9 = num3 + (float)(num2 - m) / num5 - param.offset;
+									x = origin_x + (width - col) / dots_per_mm_x - param.offset;
 								}
 								if (param.speedup)
 								{
@@ -250,48 +248,48 @@ namespace image_to_gcode
 									// is crossed at speedup_speed. The head slows down over a
 									// run-up length after the last dot and regains speed over a
 									// run-up length before the next one.
-									float num21 = num10 - num9;
-									if (num21 < 0f)
+									float gap = last_x - x;
+									if (gap < 0f)
 									{
-										num21 = -num21;
+										gap = -gap;
 									}
-									if (num21 >= param.speedup_distance + 2f * num8)
+									if (gap >= param.speedup_distance + 2f * run_up)
 									{
-										if (flag)
+										if (forward)
 										{
 											streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 											{
-												num10 + num8
+												last_x + run_up
 											}));
 											streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 											{
 												param.speedup_speed,
-												num9 - num8
+												x - run_up
 											}));
 										}
 										else
 										{
 											streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 											{
-												num10 - num8
+												last_x - run_up
 											}));
 											streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 											{
 												param.speedup_speed,
-												num9 + num8
+												x + run_up
 											}));
 										}
 										streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 										{
 											param.speed,
-											num9
+											x
 										}));
 									}
 									else
 									{
 										streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 										{
-											num9
+											x
 										}));
 									}
 								}
@@ -299,61 +297,59 @@ namespace image_to_gcode
 								{
 									streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 									{
-										num9
+										x
 									}));
 								}
-								if (flag)
+								if (forward)
 								{
 									// Dot length is power/255 of half a pixel. Example: power 255
 									// at 10 px/mm gives 0.05 mm, and power 0 gives a zero-length
 									// dot.
-									num10 = num3 + ((float)m + (float)array[(int)b] * 0.5f / 255f) / num5 + param.offset;
+									last_x = origin_x + (col + tone_power[shade] * 0.5f / 255f) / dots_per_mm_x + param.offset;
 								}
 								else
 								{
-									num10 = num3 + ((float)(num2 - m) - (float)array[(int)b] * 0.5f / 255f) / num5 - param.offset;
+									last_x = origin_x + ((width - col) - tone_power[shade] * 0.5f / 255f) / dots_per_mm_x - param.offset;
 								}
 								streamWriter.Write(string.Format(this.culture, "X{0:0.###}S255\n", new object[]
 								{
-									num10
+									last_x
 								}));
 								this.im_black_pixels_count++;
 							}
 						}
 						// Rows with no inked pixels are skipped entirely: they emit nothing, do
 						// not flip direction and do not count toward passes.
-						if (num20 == null)
+						if (row_y == null)
 						{
-							if (flag)
+							if (forward)
 							{
 								// Overrun past the last dot mirrors the run-up, so the head slows
 								// down with the laser off.
-								num10 += num8;
+								last_x += run_up;
 							}
 							else
 							{
-								num10 -= num8;
+								last_x -= run_up;
 							}
 							streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 							{
-								num10
+								last_x
 							}));
 							if (param.bidirectional)
 							{
-								flag = !flag;
+								forward = !forward;
 							}
-							int num22 = num11 - 1;
-							num11 = num22;
 							// Decrementing the loop index repeats the same row; the counter resets
 							// once all passes have been done. With bidirectional set, the passes
 							// alternate direction.
-							if (num22 > 0)
+							if (--passes_left > 0)
 							{
-								l--;
+								row--;
 							}
 							else
 							{
-								num11 = param.passes;
+								passes_left = param.passes;
 							}
 						}
 						// The progress bar steps once per loop iteration, so repeated passes step
@@ -369,136 +365,136 @@ namespace image_to_gcode
 				else
 				{
 					// Power mode: one G1 segment per run of equal shade, with S set to that
-					// shade's power from array. A segment is written only when the shade changes,
-					// so b always holds the shade of the run that is still open.
+					// shade's power from tone_power. A segment is written only when the shade changes,
+					// so shade always holds the shade of the run that is still open.
 					streamWriter.Write("S0M3\n");
-					for (int n = 0; n < num; n++)
+					for (int row = 0; row < height; row++)
 					{
-						byte* ptr3 = (byte*)(void*)(bData.Scan0 + n * bData.Stride);
-						float? num23 = new float?(num4 - ((float)n + 0.5f) / num6);
-						if (flag)
+						byte* ptr = (byte*)(bData.Scan0 + row * bData.Stride);
+						float? row_y = origin_y - (row + 0.5f) / dots_per_mm_y;
+						if (forward)
 						{
 							// Seeds the run shade with the first pixel in travel direction, so no
 							// false change is reported at column 0.
-							b = *ptr3;
+							shade = *ptr;
 						}
 						else
 						{
-							b = ptr3[num2 - 1];
+							shade = ptr[width - 1];
 						}
-						for (int num24 = 0; num24 < num2; num24++)
+						for (int col = 0; col < width; col++)
 						{
-							if (flag)
+							if (forward)
 							{
-								b2 = ptr3[num24];
+								pixel = ptr[col];
 							}
 							else
 							{
-								b2 = ptr3[num2 - num24 - 1];
+								pixel = ptr[width - col - 1];
 							}
-							if (b2 != 255)
+							if (pixel != 255)
 							{
-								if (num23 != null)
+								if (row_y != null)
 								{
-									if (flag)
+									if (forward)
 									{
-										num9 = num3 + (float)num24 / num5 - num8 + param.offset;
+										x = origin_x + col / dots_per_mm_x - run_up + param.offset;
 									}
 									else
 									{
-										num9 = num3 + (float)(num2 - num24) / num5 + num8 - param.offset;
+										x = origin_x + (width - col) / dots_per_mm_x + run_up - param.offset;
 									}
-									if (num9 != num10)
+									if (x != last_x)
 									{
 										streamWriter.Write(string.Format(this.culture, "G0X{0:0.###}S0\n", new object[]
 										{
-											num9
+											x
 										}));
 										streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 										{
-											num23
+											row_y
 										}));
 									}
 									else
 									{
 										streamWriter.Write(string.Format(this.culture, "G0Y{0:0.###}S0\n", new object[]
 										{
-											num23
+											row_y
 										}));
 									}
-									if (flag)
+									if (forward)
 									{
-										num10 = num3 + (float)num24 / num5 + param.offset;
+										last_x = origin_x + col / dots_per_mm_x + param.offset;
 									}
 									else
 									{
-										num10 = num3 + (float)(num2 - num24) / num5 - param.offset;
+										last_x = origin_x + (width - col) / dots_per_mm_x - param.offset;
 									}
 									streamWriter.Write(string.Format(this.culture, "G1F{0:0.#}X{1:0.###}\n", new object[]
 									{
 										param.speed,
-										num10
+										last_x
 									}));
-									num23 = null;
+									row_y = null;
 								}
-								else if (b2 != b)
+								else if (pixel != shade)
 								{
-									if (flag)
+									if (forward)
 									{
-										num9 = num3 + (float)num24 / num5 + param.offset;
+										x = origin_x + col / dots_per_mm_x + param.offset;
 									}
 									else
 									{
-										num9 = num3 + (float)(num2 - num24) / num5 - param.offset;
+										x = origin_x + (width - col) / dots_per_mm_x - param.offset;
 									}
 									if (param.speedup)
 									{
-										float num25 = num10 - num9;
-										if (num25 < 0f)
+										float gap = last_x - x;
+										if (gap < 0f)
 										{
-											num25 = -num25;
+											gap = -gap;
 										}
 										// Speed-up applies only when the run being closed is blank
-										// (b == 255) and is long enough, so burned runs always
+										// (shade == 255) and is long enough, so burned runs always
 										// keep the engraving feed.
-										if (b == byte.MaxValue && num25 >= param.speedup_distance + 2f * num8)
+										if (shade == byte.MaxValue && gap >= param.speedup_distance + 2f * run_up)
 										{
-											if (flag)
+											if (forward)
 											{
 												streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 												{
-													num10 + num8
+													last_x + run_up
 												}));
 												streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 												{
 													param.speedup_speed,
-													num9 - num8
+													x - run_up
 												}));
 											}
 											else
 											{
 												streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 												{
-													num10 - num8
+													last_x - run_up
 												}));
 												streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 												{
 													param.speedup_speed,
-													num9 + num8
+													x + run_up
 												}));
 											}
 											streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 											{
 												param.speed,
-												num9
+												x
 											}));
 										}
 										else
 										{
 											streamWriter.Write(string.Format(this.culture, "X{0:0.###}S{1:0.#}\n", new object[]
 											{
-												num9,
-												array[(int)b]
+												x,
+												tone_power[shade]
 											}));
 										}
 									}
@@ -506,77 +502,75 @@ namespace image_to_gcode
 									{
 										streamWriter.Write(string.Format(this.culture, "X{0:0.###}S{1:0.#}\n", new object[]
 										{
-											num9,
-											array[(int)b]
+											x,
+											tone_power[shade]
 										}));
 									}
-									num10 = num9;
+									last_x = x;
 								}
 								// The last column closes the open run at the far image edge. In
 								// reverse rows the offset is subtracted at the left edge.
-								if (num24 == num2 - 1)
+								if (col == width - 1)
 								{
-									if (flag)
+									if (forward)
 									{
-										num10 = num3 + (float)num2 / num5 + param.offset;
+										last_x = origin_x + width / dots_per_mm_x + param.offset;
 									}
 									else
 									{
-										num10 = num3 - param.offset;
+										last_x = origin_x - param.offset;
 									}
 									streamWriter.Write(string.Format(this.culture, "X{0:0.###}S{1:0.#}\n", new object[]
 									{
-										num10,
-										array[(int)b2]
+										last_x,
+										tone_power[pixel]
 									}));
 								}
 								this.im_black_pixels_count++;
 							}
-							else if (b2 != b)
+							else if (pixel != shade)
 							{
-								if (flag)
+								if (forward)
 								{
-									num10 = num3 + (float)num24 / num5 + param.offset;
+									last_x = origin_x + col / dots_per_mm_x + param.offset;
 								}
 								else
 								{
-									num10 = num3 + (float)(num2 - num24) / num5 - param.offset;
+									last_x = origin_x + (width - col) / dots_per_mm_x - param.offset;
 								}
 								streamWriter.Write(string.Format(this.culture, "X{0:0.###}S{1:0.#}\n", new object[]
 								{
-									num10,
-									array[(int)b]
+									last_x,
+									tone_power[shade]
 								}));
 							}
-							b = b2;
+							shade = pixel;
 						}
-						if (num23 == null)
+						if (row_y == null)
 						{
-							if (flag)
+							if (forward)
 							{
-								num10 += num8;
+								last_x += run_up;
 							}
 							else
 							{
-								num10 -= num8;
+								last_x -= run_up;
 							}
 							streamWriter.Write(string.Format(this.culture, "X{0:0.###}S0\n", new object[]
 							{
-								num10
+								last_x
 							}));
 							if (param.bidirectional)
 							{
-								flag = !flag;
+								forward = !forward;
 							}
-							int num22 = num11 - 1;
-							num11 = num22;
-							if (num22 > 0)
+							if (--passes_left > 0)
 							{
-								n--;
+								row--;
 							}
 							else
 							{
-								num11 = param.passes;
+								passes_left = param.passes;
 							}
 						}
 						this.toolStripProgressBar1.PerformStep();
@@ -630,69 +624,67 @@ namespace image_to_gcode
 				}
 				streamWriter.Write("M2\n");
 				streamWriter.Flush();
-				streamWriter = null;
 				return true;
 			}
 		}
 
-		// Token: 0x06000030 RID: 48 RVA: 0x00006448 File Offset: 0x00004648
 		private unsafe bool gc_create_code(ref BitmapData bData, ref Form0.burn_params param, ref MemoryStream gcode)
 		{
 			// Wire mode: heated-wire burning where the shade sets the feed speed, and the laser's
 			// S255 stays on for the whole job. The wire is wiped on a cleaning strip that lies
 			// left (1) or right (2) of the image, or there is no strip (0).
 			StreamWriter streamWriter = new StreamWriter(gcode);
-			int num = this.im_height;
-			int num2 = this.im_width;
-			float num3 = this.im_offset_x;
-			float num4 = -this.im_offset_y;
-			float num5 = this.im_dpi_x / MM_PER_INCH;
-			float num6 = this.im_dpi_y / MM_PER_INCH;
+			int height = this.im_height;
+			int width = this.im_width;
+			float origin_x = this.im_offset_x;
+			float origin_y = -this.im_offset_y;
+			float dots_per_mm_x = this.im_dpi_x / MM_PER_INCH;
+			float dots_per_mm_y = this.im_dpi_y / MM_PER_INCH;
 			// A wipe stroke must fit inside the strip; if it is too wide, it is clamped to half
 			// the strip width.
 			if (param.cleaning_width >= param.strip_width)
 			{
 				param.cleaning_width = param.strip_width / 2f;
 			}
-			float[] array = new float[256];
+			float[] tone_speed = new float[256];
 			checked
 			{
-				for (int i = 0; i < (int)param.n_color; i++)
+				for (int i = 0; i < param.n_color; i++)
 				{
-					array[(int)param.color[i]] = param.speed[i];
+					tone_speed[param.color[i]] = param.speed[i];
 				}
-				byte b;
-				byte b2;
-				bool flag;
+				byte shade;
+				byte pixel;
+				bool forward;
 				// In unidirectional mode every row starts on the side away from the cleaning
 				// strip, so each row ends beside the strip.
 				if (param.unidirectional)
 				{
 					if (param.cleaning_strip == 2)
 					{
-						flag = param.right_to_left;
+						forward = param.right_to_left;
 					}
 					else
 					{
-						flag = !param.right_to_left;
+						forward = !param.right_to_left;
 					}
 				}
 				else
 				{
-					flag = true;
+					forward = true;
 				}
-				float num7;
+				float home_x;
 				if (param.cleaning_strip == 2)
 				{
 					// Home X is the image edge next to the cleaning strip; with no strip it is the
 					// left edge.
-					num7 = num3 + (float)num2 / num5;
+					home_x = origin_x + width / dots_per_mm_x;
 				}
 				else
 				{
-					num7 = num3;
+					home_x = origin_x;
 				}
-				int num8;
+				int rows_per_cleaning;
 				// Rows between cleanings. With no strip this is the row count, so cleaning never
 				// fires. Strategy 2 converts distance into whole rows of image width, rounding up
 				// from .8. Example: distance 500 mm with a 100 mm wide image gives (int)5.2 = 5.
@@ -701,47 +693,47 @@ namespace image_to_gcode
 				// back at the strip side.
 				if (param.cleaning_strip == 0)
 				{
-					num8 = num;
+					rows_per_cleaning = height;
 				}
 				else if (param.strategy == 2)
 				{
-					num8 = (int)((double)(param.distance / ((float)num2 / num5)) + 0.2);
-					if (num8 < 1)
+					rows_per_cleaning = (int)(param.distance / (width / dots_per_mm_x) + 0.2);
+					if (rows_per_cleaning < 1)
 					{
-						num8 = 1;
+						rows_per_cleaning = 1;
 					}
 				}
 				else if (param.strategy == 1)
 				{
-					num8 = param.skip_rows;
+					rows_per_cleaning = param.skip_rows;
 				}
 				else if (param.unidirectional)
 				{
-					num8 = 1;
+					rows_per_cleaning = 1;
 				}
 				else
 				{
-					num8 = 2;
+					rows_per_cleaning = 2;
 				}
-				float num9;
-				float num11;
-				float num10 = num7;
+				float wipe;
+				float x;
+				float last_x = home_x;
 				streamWriter.Write("G21G90G17G40G49G94\n");
 				streamWriter.Write("T0M6\n");
 				streamWriter.Write(string.Format(this.culture, "G0X{0:0.###}\n", new object[]
 				{
-					num7
+					home_x
 				}));
 				streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 				{
-					num4
+					origin_y
 				}));
 				if (param.cleaning_strip == 2)
 				{
 					streamWriter.Write(string.Format(this.culture, "F{0:0.#}G1X{1:0.###}\n", new object[]
 					{
 						param.strip_speed,
-						num7 + param.strip_width / 2f
+						home_x + param.strip_width / 2f
 					}));
 				}
 				else if (param.cleaning_strip == 1)
@@ -749,13 +741,13 @@ namespace image_to_gcode
 					streamWriter.Write(string.Format(this.culture, "F{0:0.#}G1X{1:0.###}\n", new object[]
 					{
 						param.strip_speed,
-						num7 - param.strip_width / 2f
+						home_x - param.strip_width / 2f
 					}));
 				}
 				// The wire is heated while resting on the strip; it waits for heat_delay, or
 				// pauses with M0 for the operator when no delay is set.
 				streamWriter.Write("S255M3\n");
-				if ((double)param.heat_delay > 0.0)
+				if (param.heat_delay > 0f)
 				{
 					streamWriter.Write(string.Format(this.culture, "G4P{0:0.###}\n", new object[]
 					{
@@ -770,184 +762,184 @@ namespace image_to_gcode
 				{
 					streamWriter.Write(string.Format(this.culture, "X{0:0.###}\n", new object[]
 					{
-						num7
+						home_x
 					}));
 				}
-				for (int j = 0; j < num; j++)
+				for (int row = 0; row < height; row++)
 				{
 					// Cleaning cycle: return to the strip edge, move to the middle of the strip
 					// less half the wipe width, wipe out and back cleaning_cycles times, then go
 					// back to the image edge at strip speed. G1 is added to the first feed only
 					// when a rapid came before it, which restores linear motion.
-					if (j > 0 && j % num8 == 0)
+					if (row > 0 && row % rows_per_cleaning == 0)
 					{
 						if (param.unidirectional)
 						{
 							if (param.cleaning_strip == 2)
 							{
-								flag = param.right_to_left;
+								forward = param.right_to_left;
 							}
 							else
 							{
-								flag = !param.right_to_left;
+								forward = !param.right_to_left;
 							}
 						}
 						else
 						{
 							// In bidirectional mode the row after a cleaning starts from the strip
 							// side.
-							flag = !(param.cleaning_strip == 2);
+							forward = !(param.cleaning_strip == 2);
 						}
 						if (param.cleaning_strip == 2)
 						{
-							num11 = num3 + (float)num2 / num5;
+							x = origin_x + width / dots_per_mm_x;
 						}
 						else
 						{
-							num11 = num3;
+							x = origin_x;
 						}
-						string arg;
-						if (num11 != num10)
+						string strip_motion;
+						if (x != last_x)
 						{
 							streamWriter.Write(string.Format(this.culture, "G0X{0:0.###}\n", new object[]
 							{
-								num11
+								x
 							}));
-							arg = "G1";
+							strip_motion = "G1";
 						}
 						else
 						{
-							arg = "";
+							strip_motion = "";
 						}
-						num10 = num11;
+						last_x = x;
 						if (param.cleaning_strip == 2)
 						{
-							num11 += (param.strip_width - param.cleaning_width) / 2f;
-							num9 = param.cleaning_width;
+							x += (param.strip_width - param.cleaning_width) / 2f;
+							wipe = param.cleaning_width;
 						}
 						else
 						{
-							num11 -= (param.strip_width - param.cleaning_width) / 2f;
-							num9 = -param.cleaning_width;
+							x -= (param.strip_width - param.cleaning_width) / 2f;
+							wipe = -param.cleaning_width;
 						}
 						streamWriter.Write(string.Format(this.culture, "F{0:0.#}{1}X{2:0.###}\n", new object[]
 						{
 							param.strip_speed,
-							arg,
-							num11
+							strip_motion,
+							x
 						}));
 						streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 						{
 							param.cleaning_speed,
-							num11 + num9
+							x + wipe
 						}));
 						streamWriter.Write(string.Format(this.culture, "X{0:0.###}\n", new object[]
 						{
-							num11
+							x
 						}));
 						int k = 1;
 						while (k < param.cleaning_cycles)
 						{
 							streamWriter.Write(string.Format(this.culture, "X{0:0.###}\n", new object[]
 							{
-								num11 + num9
+								x + wipe
 							}));
 							streamWriter.Write(string.Format(this.culture, "X{0:0.###}\n", new object[]
 							{
-								num11
+								x
 							}));
 							k++;
 						}
 						streamWriter.Write(string.Format(this.culture, "F{0:0.#}X{1:0.###}\n", new object[]
 						{
 							param.strip_speed,
-							num10
+							last_x
 						}));
 					}
-					byte* ptr = (byte*)(void*)(bData.Scan0 + j * bData.Stride);
-					float num12 = num4 - ((float)j + 0.5f) / num6;
-					if (flag)
+					byte* ptr = (byte*)(bData.Scan0 + row * bData.Stride);
+					float row_y = origin_y - (row + 0.5f) / dots_per_mm_y;
+					if (forward)
 					{
-						num11 = num3;
-						b = *ptr;
+						x = origin_x;
+						shade = *ptr;
 					}
 					else
 					{
-						num11 = num3 + (float)num2 / num5;
-						b = ptr[num2 - 1];
+						x = origin_x + width / dots_per_mm_x;
+						shade = ptr[width - 1];
 					}
-					if (num11 != num10)
+					if (x != last_x)
 					{
 						streamWriter.Write(string.Format(this.culture, "G0X{0:0.###}\n", new object[]
 						{
-							num11
+							x
 						}));
 						streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 						{
-							num12
+							row_y
 						}));
 					}
 					else
 					{
 						streamWriter.Write(string.Format(this.culture, "G0Y{0:0.###}\n", new object[]
 						{
-							num12
+							row_y
 						}));
 					}
-					num10 = num11;
-					string arg2 = "G1";
-					for (int l = 0; l < num2; l++)
+					last_x = x;
+					string row_motion = "G1";
+					for (int col = 0; col < width; col++)
 					{
-						if (flag)
+						if (forward)
 						{
-							b2 = ptr[l];
+							pixel = ptr[col];
 						}
 						else
 						{
-							b2 = ptr[num2 - l - 1];
+							pixel = ptr[width - col - 1];
 						}
-						if (b2 != b)
+						if (pixel != shade)
 						{
-							if (flag)
+							if (forward)
 							{
-								num10 = num3 + (float)l / num5;
+								last_x = origin_x + col / dots_per_mm_x;
 							}
 							else
 							{
-								num10 = num3 + (float)(num2 - l) / num5;
+								last_x = origin_x + (width - col) / dots_per_mm_x;
 							}
 							// The feed is written when a shade run ends; G1 goes only on the first
 							// segment of the row, since later lines inherit it modally.
 							streamWriter.Write(string.Format(this.culture, "F{0:0.#}{1}X{2:0.###}\n", new object[]
 							{
-								array[(int)b],
-								arg2,
-								num10
+								tone_speed[shade],
+								row_motion,
+								last_x
 							}));
-							arg2 = "";
+							row_motion = "";
 						}
-						if (l == num2 - 1)
+						if (col == width - 1)
 						{
-							if (flag)
+							if (forward)
 							{
-								num10 = num3 + (float)num2 / num5;
+								last_x = origin_x + width / dots_per_mm_x;
 							}
 							else
 							{
-								num10 = num3;
+								last_x = origin_x;
 							}
 							streamWriter.Write(string.Format(this.culture, "F{0:0.#}{1}X{2:0.###}\n", new object[]
 							{
-								array[(int)b2],
-								arg2,
-								num10
+								tone_speed[pixel],
+								row_motion,
+								last_x
 							}));
 						}
-						b = b2;
+						shade = pixel;
 					}
 					if (!param.unidirectional)
 					{
-						flag = !flag;
+						forward = !forward;
 					}
 					this.toolStripProgressBar1.PerformStep();
 					if (this.bWorker_flags > 0)
@@ -960,14 +952,14 @@ namespace image_to_gcode
 				// strip.
 				streamWriter.Write(string.Format(this.culture, "G0X{0:0.###}\n", new object[]
 				{
-					num7
+					home_x
 				}));
 				streamWriter.Write("M5\n");
 				if (this.settings.wire_origin > 0)
 				{
 					streamWriter.Write(string.Format(this.culture, "Y{0:0.###}\n", new object[]
 					{
-						num4
+						origin_y
 					}));
 				}
 				if (param.cleaning_strip == 2)
@@ -975,7 +967,7 @@ namespace image_to_gcode
 					streamWriter.Write(string.Format(this.culture, "F{0:0.#}G1X{1:0.###}\n", new object[]
 					{
 						param.strip_speed,
-						num7 + param.strip_width / 2f
+						home_x + param.strip_width / 2f
 					}));
 				}
 				else if (param.cleaning_strip == 1)
@@ -983,17 +975,15 @@ namespace image_to_gcode
 					streamWriter.Write(string.Format(this.culture, "F{0:0.#}G1X{1:0.###}\n", new object[]
 					{
 						param.strip_speed,
-						num7 - param.strip_width / 2f
+						home_x - param.strip_width / 2f
 					}));
 				}
 				streamWriter.Write("M2\n");
 				streamWriter.Flush();
-				streamWriter = null;
 				return true;
 			}
 		}
 
-		// Token: 0x0600006F RID: 111 RVA: 0x000088D4 File Offset: 0x00006AD4
 		private void ui_apply_localization(string name)
 		{
 			checked

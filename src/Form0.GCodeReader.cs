@@ -205,50 +205,50 @@ namespace image_to_gcode
 		/// </summary>
 		private double gc_calc_time(ref MemoryStream gcode)
 		{
-			double num = 0.0;
+			double minutes = 0.0;
 			gcode.Seek(0L, SeekOrigin.Begin);
 			StreamReader streamReader = new StreamReader(gcode);
-			float[] array = new float[2];
-			byte b = 0;
-			float num2 = 0f;
-			string text;
-			while ((text = streamReader.ReadLine()) != null)
+			float[] pos = new float[2];
+			byte motion = 0;
+			float feed = 0f;
+			string line;
+			while ((line = streamReader.ReadLine()) != null)
 			{
 				// The appended '\0' is the end marker for the character scan below, so a line
 				// needs no separate length check.
-				text += '\0';
-				byte b2 = b;
-				float num3 = -1f;
-				float num4 = -1f;
-				byte b3 = 0;
-				float[] array2 = new float[2];
-				byte b4 = 0;
-				byte b5 = 0;
-				byte b6 = 0;
-				// b6 is a checked byte, so a line longer than 255 characters throws
+				line += '\0';
+				byte new_motion = motion;
+				float new_feed = -1f;
+				float dwell = -1f;
+				byte non_modal = 0;
+				float[] target = new float[2];
+				byte axis_command = 0;
+				byte axis_words = 0;
+				byte char_counter = 0;
+				// char_counter is a checked byte, so a line longer than 255 characters throws
 				// OverflowException rather than wrapping back to index 0.
-				while (text[(int)b6] != '\0')
+				while (line[char_counter] != '\0')
 				{
-					char c = text[(int)b6];
-					b6 = checked((byte)(b6 + 1));
-					float num5 = -1f;
-					this.read_float(ref text, ref b6, ref num5);
+					char c = line[char_counter];
+					char_counter = checked((byte)(char_counter + 1));
+					float value = -1f;
+					this.read_float(ref line, ref char_counter, ref value);
 					if (c == 'G')
 					{
 						// A checked cast: a G value below 0 or above 255 throws instead of being
 						// truncated.
-						byte b7 = checked((byte)num5);
-						if (b7 == 0 || b7 == 1)
+						byte code = checked((byte)value);
+						if (code == 0 || code == 1)
 						{
-							b2 = b7;
+							new_motion = code;
 						}
 						else
 						{
-							// G4 (dwell) and G53 are non-modal, so they are kept per line in b3
+							// G4 (dwell) and G53 are non-modal, so they are kept per line in non_modal
 							// and never carried to the next line.
-							if (b7 == 4 || b7 == 53)
+							if (code == 4 || code == 53)
 							{
-								b3 = b7;
+								non_modal = code;
 							}
 						}
 					}
@@ -256,114 +256,114 @@ namespace image_to_gcode
 					{
 						if (c == 'X' || c == 'Y')
 						{
-							// 'X' - 'X' = 0 and 'Y' - 'X' = 1, so the letter gives both the array
-							// slot and the bit in b5 (X = 1, Y = 2).
-							array2[(int)(c - 'X')] = num5;
-							b5 |= (byte)(1 << (int)(c - 'X'));
+							// 'X' - 'X' = 0 and 'Y' - 'X' = 1, so the letter gives both the pos
+							// slot and the bit in axis_words (X = 1, Y = 2).
+							target[(int)(c - 'X')] = value;
+							axis_words |= (byte)(1 << (int)(c - 'X'));
 						}
 						else
 						{
 							if (c == 'F')
 							{
-								num3 = num5;
+								new_feed = value;
 							}
 							else
 							{
 								if (c == 'P')
 								{
-									num4 = num5;
+									dwell = value;
 								}
 							}
 						}
 					}
 				}
-				if (b5 != 0)
+				if (axis_words != 0)
 				{
-					b4 = 2;
+					axis_command = 2;
 				}
 				// No F word on this line, so the feed from the previous line stays in force.
-				if (num3 == -1f)
+				if (new_feed == -1f)
 				{
-					num3 = num2;
+					new_feed = feed;
 				}
-				if (b4 == 2)
+				if (axis_command == 2)
 				{
 					// An axis left out of the command keeps its last position, so a move like
 					// "X10" leaves Y where it was.
-					if ((b5 & 1) == 0)
+					if ((axis_words & 1) == 0)
 					{
-						array2[0] = array[0];
+						target[0] = pos[0];
 					}
-					if ((b5 & 2) == 0)
+					if ((axis_words & 2) == 0)
 					{
-						array2[1] = array[1];
+						target[1] = pos[1];
 					}
 				}
-				num2 = num3;
-				if (b3 == 4)
+				feed = new_feed;
+				if (non_modal == 4)
 				{
 					// The dwell P value is taken as seconds; dividing by 60 gives minutes, e.g.
 					// P30 adds 0.5.
-					num += num4 / 60f;
+					minutes += dwell / 60f;
 				}
-				b = b2;
-				if (b4 == 2)
+				motion = new_motion;
+				if (axis_command == 2)
 				{
-					double num6;
+					double distance;
 					// When only one axis changes, the absolute difference is used instead of Sqrt;
 					// the result is the same length.
-					if (array2[0] != (float)array[0] && array2[1] != (float)array[1])
+					if (target[0] != pos[0] && target[1] != pos[1])
 					{
-						float num7 = array2[0] - (float)array[0];
-						float num8 = array2[1] - (float)array[1];
-						num6 = Math.Sqrt((double)(num7 * num7 + num8 * num8));
+						float dx = target[0] - pos[0];
+						float dy = target[1] - pos[1];
+						distance = Math.Sqrt(dx * dx + dy * dy);
 					}
 					else
 					{
-						if (array2[0] != (float)array[0])
+						if (target[0] != pos[0])
 						{
-							num6 = (double)(array2[0] - (float)array[0]);
-							if (num6 < 0.0)
+							distance = target[0] - pos[0];
+							if (distance < 0.0)
 							{
-								num6 = -num6;
+								distance = -distance;
 							}
 						}
 						else
 						{
-							if (array2[1] != (float)array[1])
+							if (target[1] != pos[1])
 							{
-								num6 = (double)(array2[1] - (float)array[1]);
-								if (num6 < 0.0)
+								distance = target[1] - pos[1];
+								if (distance < 0.0)
 								{
-									num6 = -num6;
+									distance = -distance;
 								}
 							}
 							else
 							{
-								num6 = 0.0;
+								distance = 0.0;
 							}
 						}
 					}
-					if (b2 == 0)
+					if (new_motion == 0)
 					{
 						// G0 rapid moves ignore F and are timed at a fixed 12000 units per minute,
 						// e.g. a 600 mm rapid counts as 0.05 min.
-						num += num6 / 12000.0;
+						minutes += distance / 12000.0;
 					}
 					else
 					{
 						// A feed move takes distance / F minutes, e.g. 100 mm at F500 is 0.2 min.
 						// An F of 0 gives infinity here.
-						num += num6 / (double)num3;
+						minutes += distance / new_feed;
 					}
-					array2.CopyTo(array, 0);
+					target.CopyTo(pos, 0);
 				}
 				if (this.bWorker_flags > 0)
 				{
 					return double.NaN;
 				}
 			}
-			return num;
+			return minutes;
 		}
 		/// <summary>
 		/// Checks every line against the supported command set, draws the toolpath into preview and
@@ -377,140 +377,140 @@ namespace image_to_gcode
 			// the catch below reports them like any other error.
 			checked
 			{
-				double num = 0.0;
+				double minutes = 0.0;
 				try
 				{
 					using (StreamReader streamReader = new StreamReader(this.openFileDialog1.FileName))
 					{
-						float num2 = 0f;
-						float num3 = 0f;
-						float num4 = 0f;
-						float num5 = 0f;
+						float min_x = 0f;
+						float max_x = 0f;
+						float min_y = 0f;
+						float max_y = 0f;
 						// Index 0 holds the origin with a dummy style of -1. Drawing starts at
 						// index 1, so that -1 is never used as a pen index.
-						List<PointF> list = new List<PointF>
+						List<PointF> points = new List<PointF>
 						{
 							default(PointF)
 						};
-						List<int> list2 = new List<int>
+						List<int> modes = new List<int>
 						{
 							-1
 						};
 						string line;
-						byte b = 0;
-						byte b2 = 0;
-						byte b3 = 0;
-						byte b4 = 0;
-						float[] array = new float[2];
-						float num6 = 0f;
+						byte motion = 0;
+						byte feed_mode = 0;
+						byte units = 0;
+						byte distance_mode = 0;
+						float[] pos = new float[2];
+						float feed = 0f;
 						while ((line = streamReader.ReadLine()) != null)
 						{
 							// Text from '(' or ';' to the end of the line is a comment and is
 							// dropped. Spaces are removed so that words are read back to back.
-							int num7 = line.IndexOf('(');
-							if (num7 != -1)
+							int comment = line.IndexOf('(');
+							if (comment != -1)
 							{
-								line = line.Remove(num7);
+								line = line.Remove(comment);
 							}
-							num7 = line.IndexOf(';');
-							if (num7 != -1)
+							comment = line.IndexOf(';');
+							if (comment != -1)
 							{
-								line = line.Remove(num7);
+								line = line.Remove(comment);
 							}
 							line = line.Replace(" ", "") + '\0';
 							// Modal state is copied into working variables and written back only
 							// once the whole line has passed validation.
-							byte b5 = b;
-							byte b6 = b2;
-							byte b7 = b3;
-							byte b8 = b4;
-							float num8 = 0f;
-							byte b9 = 0;
-							float[] array2 = new float[2];
-							byte b10 = 0;
-							byte b11 = 0;
-							ushort num9 = 0;
-							ushort num10 = 0;
-							byte b12 = 0;
-							while (line[(int)b12] != '\0')
+							byte new_motion = motion;
+							byte new_feed_mode = feed_mode;
+							byte new_units = units;
+							byte new_distance_mode = distance_mode;
+							float new_feed = 0f;
+							byte non_modal = 0;
+							float[] target = new float[2];
+							byte axis_command = 0;
+							byte axis_words = 0;
+							ushort modal_groups = 0;
+							ushort value_words = 0;
+							byte char_counter = 0;
+							while (line[char_counter] != '\0')
 							{
-								char c = line[(int)b12];
-								b12 += 1;
+								char c = line[char_counter];
+								char_counter += 1;
 								if (c < 'A' || c > 'Z')
 								{
 									MessageBox.Show(this, "error: STATUS_EXPECTED_COMMAND_LETTER", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 									return double.NaN;
 								}
-								float num11 = -1f;
-								if (!this.read_float(ref line, ref b12, ref num11))
+								float value = -1f;
+								if (!this.read_float(ref line, ref char_counter, ref value))
 								{
 									MessageBox.Show(this, "error: STATUS_BAD_NUMBER_FORMAT", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 									return double.NaN;
 								}
-								byte b13;
+								byte bit;
 								if (c == 'G' || c == 'M')
 								{
-									byte b14 = (byte)num11;
+									byte code = (byte)value;
 									// The fractional part times 100, e.g. G61.1 gives 10. Any
 									// nonzero fraction is rejected below.
-									ushort num12 = (ushort)(100f * (num11 - (float)b14));
+									ushort fraction = (ushort)(100f * (value - (float)code));
 									if (c == 'G')
 									{
-										switch (b14)
+										switch (code)
 										{
 										case 4:
 										case 53:
-											b13 = 0;
-											b9 = b14;
+											bit = 0;
+											non_modal = code;
 											break;
 										case 0:
 										case 1:
-											b13 = 1;
-											b5 = b14;
+											bit = 1;
+											new_motion = code;
 											break;
 										case 17:
-											b13 = 2;
+											bit = 2;
 											break;
 										case 20:
 										case 21:
-											b13 = 6;
-											// G20 (inches) sets b7 = 1 and G21 sets b7 = 0.
-											b7 = (byte)(21 - b14);
+											bit = 6;
+											// G20 (inches) sets new_units = 1 and G21 sets new_units = 0.
+											new_units = (byte)(21 - code);
 											break;
 										case 40:
-											b13 = 7;
+											bit = 7;
 											break;
 										case 49:
-											b13 = 8;
+											bit = 8;
 											break;
 										case 54:
-											b13 = 9;
+											bit = 9;
 											break;
 										case 61:
-											if (num12 > 0)
+											if (fraction > 0)
 											{
 												MessageBox.Show(this, "error: STATUS_GCODE_UNSUPPORTED_COMMAND", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 												return double.NaN;
 											}
-											b13 = 10;
+											bit = 10;
 											break;
 										case 90:
 										case 91:
-											if (num12 > 0)
+											if (fraction > 0)
 											{
 												MessageBox.Show(this, "error: STATUS_GCODE_UNSUPPORTED_COMMAND", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 												return double.NaN;
 											}
-											b13 = 3;
+											bit = 3;
 											// G90 gives 0 (absolute) and G91 gives 1
 											// (incremental).
-											b8 = (byte)(b14 - 90);
+											new_distance_mode = (byte)(code - 90);
 											break;
 										case 93:
 										case 94:
-											b13 = 5;
+											bit = 5;
 											// G93 gives 1 (inverse time) and G94 gives 0.
-											b6 = (byte)(94 - b14);
+											new_feed_mode = (byte)(94 - code);
 											break;
 										default:
 											MessageBox.Show(this, "error: STATUS_GCODE_UNSUPPORTED_COMMAND", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -519,226 +519,225 @@ namespace image_to_gcode
 									}
 									else
 									{
-										switch (b14)
+										switch (code)
 										{
 										case 0:
 										case 1:
 										case 2:
 										case 30:
-											b13 = 11;
+											bit = 11;
 											break;
 										case 3:
 										case 4:
 										case 5:
-											b13 = 12;
+											bit = 12;
 											break;
 										case 8:
 										case 9:
-											b13 = 13;
+											bit = 13;
 											break;
 										case 6:
-											b13 = 15;
+											bit = 15;
 											break;
 										default:
 											MessageBox.Show(this, "error: STATUS_GCODE_UNSUPPORTED_COMMAND", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 											return double.NaN;
 										}
 									}
-									if (num12 > 0)
+									if (fraction > 0)
 									{
 										MessageBox.Show(this, "error: STATUS_GCODE_COMMAND_VALUE_NOT_INTEGER", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 										return double.NaN;
 									}
-									// num9 has one bit per modal group, so two commands from the
+									// modal_groups has one bit per modal group, so two commands from the
 									// same group on one line, such as G0 G1, are rejected.
-									if ((num9 & 1 << (int)b13) != 0)
+									if ((modal_groups & 1 << (int)bit) != 0)
 									{
 										MessageBox.Show(this, "error: STATUS_GCODE_MODAL_GROUP_VIOLATION", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 										return double.NaN;
 									}
-									num9 = (ushort)(num9 | (ushort)(1 << (int)b13));
+									modal_groups = (ushort)(modal_groups | (ushort)(1 << (int)bit));
 								}
 								else
 								{
 									switch (c)
 									{
 									case 'F':
-										b13 = 0;
-										num8 = num11;
+										bit = 0;
+										new_feed = value;
 										break;
 									case 'N':
-										b13 = 1;
+										bit = 1;
 										break;
 									case 'P':
-										b13 = 2;
+										bit = 2;
 										break;
 									case 'S':
-										b13 = 3;
+										bit = 3;
 										break;
 									case 'T':
-										b13 = 4;
+										bit = 4;
 										break;
 									case 'X':
-										b13 = 5;
-										array2[0] = num11;
-										b11 |= 1;
+										bit = 5;
+										target[0] = value;
+										axis_words |= 1;
 										break;
 									case 'Y':
-										b13 = 6;
-										array2[1] = num11;
-										b11 |= 2;
+										bit = 6;
+										target[1] = value;
+										axis_words |= 2;
 										break;
 									case 'Z':
-										b13 = 7;
-										b11 |= 4;
+										bit = 7;
+										axis_words |= 4;
 										break;
 									default:
 										MessageBox.Show(this, "error: STATUS_GCODE_UNSUPPORTED_COMMAND", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 										return double.NaN;
 									}
-									// num10 has one bit per value word, so a letter repeated on
+									// value_words has one bit per value word, so a letter repeated on
 									// one line is rejected.
-									if ((num10 & 1 << (int)b13) != 0)
+									if ((value_words & 1 << (int)bit) != 0)
 									{
 										MessageBox.Show(this, "error: STATUS_GCODE_WORD_REPEATED", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 										return double.NaN;
 									}
 									// Mask 31 covers F, N, P, S and T (bits 0 to 4). These must
 									// not be negative, while X, Y and Z may be.
-									if ((1 << (int)b13 & 31) != 0 && num11 < 0f)
+									if ((1 << (int)bit & 31) != 0 && value < 0f)
 									{
 										MessageBox.Show(this, "error: STATUS_NEGATIVE_VALUE", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 										return double.NaN;
 									}
-									num10 = (ushort)(num10 | (ushort)(1 << (int)b13));
+									value_words = (ushort)(value_words | (ushort)(1 << (int)bit));
 								}
 							}
-							if (b11 != 0)
+							if (axis_words != 0)
 							{
-								b10 = 2;
+								axis_command = 2;
 							}
 							// Outside inverse time mode, an F word is converted from inches if
 							// needed. Without an F word the previous feed carries over, unless the
 							// previous mode was inverse time.
-							if (b6 != 1)
+							if (new_feed_mode != 1)
 							{
-								if ((num10 & 1) != 0)
+								if ((value_words & 1) != 0)
 								{
-									if (b7 == 1)
+									if (new_units == 1)
 									{
-										num8 *= MM_PER_INCH;
+										new_feed *= MM_PER_INCH;
 									}
 								}
 								else
 								{
-									if (b2 != 1)
+									if (feed_mode != 1)
 									{
-										num8 = num6;
+										new_feed = feed;
 									}
 								}
 							}
-							if (b9 == 4)
+							if (non_modal == 4)
 							{
-								if ((num10 & 4) == 0)
+								if ((value_words & 4) == 0)
 								{
 									MessageBox.Show(this, "error: STATUS_GCODE_VALUE_WORD_MISSING", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 									return double.NaN;
 								}
 								// 65531 clears bit 2, marking P as consumed by G4. Any P left set
 								// on a line without G4 fails the unused-words check.
-								num10 = (ushort)((int)num10 & 65531);
+								value_words = (ushort)((int)value_words & 65531);
 							}
-							if (b10 == 2)
+							if (axis_command == 2)
 							{
-								byte b15 = (byte)0;
-								while ((int)b15 < 2)
+								byte axis = 0;
+								while (axis < 2)
 								{
-									if ((b11 & 1 << (int)b15) != 0)
+									if ((axis_words & 1 << axis) != 0)
 									{
-										if (b7 == 1)
+										if (new_units == 1)
 										{
-											array2[(int)b15] *= MM_PER_INCH;
+											target[axis] *= MM_PER_INCH;
 										}
 										// Incremental mode adds the last position. G53 always
 										// takes its coordinates as given.
-										if (b9 != 53 && b8 == 1)
+										if (non_modal != 53 && new_distance_mode == 1)
 										{
-											array2[(int)b15] += array[(int)b15];
+											target[axis] += pos[axis];
 										}
 									}
 									else
 									{
-										array2[(int)b15] = array[(int)b15];
+										target[axis] = pos[axis];
 									}
-									b15 += 1;
+									axis += 1;
 								}
 								// A G1 motion needs a nonzero feed, whether given on this line or
 								// carried over.
-								if (b5 != 0 && num8 == 0f)
+								if (new_motion != 0 && new_feed == 0f)
 								{
 									MessageBox.Show(this, "error: STATUS_GCODE_UNDEFINED_FEED_RATE", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 									return double.NaN;
 								}
 							}
-							if ((num10 & 4) != 0)
+							if ((value_words & 4) != 0)
 							{
 								MessageBox.Show(this, "error: STATUS_GCODE_UNUSED_WORDS", text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
 								return double.NaN;
 							}
-							num6 = num8;
-							b2 = b6;
-							b3 = b7;
-							b4 = b8;
-							b = b5;
-							if (b10 == 2)
+							feed = new_feed;
+							feed_mode = new_feed_mode;
+							units = new_units;
+							distance_mode = new_distance_mode;
+							motion = new_motion;
+							if (axis_command == 2)
 							{
 								// Zero-length moves are not recorded, so they add nothing to the
 								// preview or the time.
-								if (array2[0] != (float)array[0] || array2[1] != (float)array[1])
+								if (target[0] != pos[0] || target[1] != pos[1])
 								{
-									list.Add(new PointF(array2[0], array2[1]));
-									list2.Add((int)b5);
-									float num13 = array2[0] - (float)array[0];
-									float num14 = array2[1] - (float)array[1];
-									double num15 = Math.Sqrt((double)(num13 * num13 + num14 * num14));
-									if (b5 == 0)
+									points.Add(new PointF(target[0], target[1]));
+									modes.Add(new_motion);
+									float dx = target[0] - pos[0];
+									float dy = target[1] - pos[1];
+									double distance = Math.Sqrt(dx * dx + dy * dy);
+									if (new_motion == 0)
 									{
-										num += num15 / 12000.0;
+										minutes += distance / 12000.0;
 									}
 									else
 									{
-										num += num15 / (double)num8;
+										minutes += distance / new_feed;
 									}
 									// The bounds start at 0, so the box always contains the origin
 									// as well as every point reached.
-									num2 = Math.Min(num2, array2[0]);
-									num3 = Math.Max(num3, array2[0]);
-									num4 = Math.Min(num4, array2[1]);
-									num5 = Math.Max(num5, array2[1]);
+									min_x = Math.Min(min_x, target[0]);
+									max_x = Math.Max(max_x, target[0]);
+									min_y = Math.Min(min_y, target[1]);
+									max_y = Math.Max(max_y, target[1]);
 								}
-								array2.CopyTo(array, 0);
+								target.CopyTo(pos, 0);
 							}
 						}
-						if (list.Count == 1)
+						if (points.Count == 1)
 						{
-							double result = double.NaN;
-							return result;
+							return double.NaN;
 						}
-						float num16 = num3 - num2;
-						float num17 = num5 - num4;
+						float span_x = max_x - min_x;
+						float span_y = max_y - min_y;
 						// Fits the box into size - 2 pixels, leaving a 1 px margin. For example,
 						// size 200 with an X span of 50 gives a scale of 3.96; if the Y span times
 						// that scale is too tall, Y sets the scale instead.
-						float num18 = (float)(size - 2) / num16;
-						if (num17 * num18 > (float)size - 1.5f)
+						float scale = (float)(size - 2) / span_x;
+						if (span_y * scale > (float)size - 1.5f)
 						{
-							num18 = (float)(size - 2) / num17;
+							scale = (float)(size - 2) / span_y;
 						}
-						left = (int)(-num2 * num18) + 1;
+						left = (int)(-min_x * scale) + 1;
 						// Y is flipped because bitmap rows grow downward. top is the pixel row of
 						// Y = 0 and left its column for X = 0.
-						top = (int)(num5 * num18) + 1;
-						Pen[] array3 = new Pen[]
+						top = (int)(max_y * scale) + 1;
+						Pen[] pens = new Pen[]
 						{
 							new Pen(Color.Gray, 1f),
 							new Pen(Color.Blue, 1f)
@@ -746,25 +745,25 @@ namespace image_to_gcode
 						Graphics graphics = Graphics.FromImage(preview);
 						try
 						{
-							for (int i = 1; i < list.Count; i++)
+							for (int i = 1; i < points.Count; i++)
 							{
-								int num19 = (int)((list[i - 1].X - num2) * num18 + 1f);
-								int num20 = (int)((num5 - list[i - 1].Y) * num18 + 1f);
-								int num21 = (int)((list[i].X - num2) * num18 + 1f);
-								int num22 = (int)((num5 - list[i].Y) * num18 + 1f);
-								// list2 holds the G mode: 0 (rapid) draws in gray, 1 (feed) in
+								int x1 = (int)((points[i - 1].X - min_x) * scale + 1f);
+								int y1 = (int)((max_y - points[i - 1].Y) * scale + 1f);
+								int x2 = (int)((points[i].X - min_x) * scale + 1f);
+								int y2 = (int)((max_y - points[i].Y) * scale + 1f);
+								// modes holds the G mode: 0 (rapid) draws in gray, 1 (feed) in
 								// blue.
-								graphics.DrawLine(array3[list2[i]], num19, num20, num21, num22);
+								graphics.DrawLine(pens[modes[i]], x1, y1, x2, y2);
 							}
 						}
 						finally
 						{
 							if (graphics != null)
 							{
-								((IDisposable)graphics).Dispose();
+								graphics.Dispose();
 							}
-							array3[0].Dispose();
-							array3[1].Dispose();
+							pens[0].Dispose();
+							pens[1].Dispose();
 						}
 						// The buffered data is discarded before the base stream is rewound;
 						// otherwise leftover buffered state from the reader could interfere with
@@ -778,10 +777,9 @@ namespace image_to_gcode
 				catch (Exception ex)
 				{
 					MessageBox.Show(this, ex.Message, text[72], MessageBoxButtons.OK, MessageBoxIcon.Hand);
-					double result = double.NaN;
-					return result;
+					return double.NaN;
 				}
-				return num;
+				return minutes;
 			}
 		}
 		/// <summary>
@@ -791,75 +789,75 @@ namespace image_to_gcode
 		/// </summary>
 		private bool read_float(ref string line, ref byte char_counter, ref float float_ptr)
 		{
-			byte b = (byte)line[char_counter++];
-			bool flag;
-			if (b == 45)
+			byte c = (byte)line[char_counter++];
+			bool negative;
+			if (c == 45)
 			{
-				flag = true;
-				b = (byte)line[char_counter++];
+				negative = true;
+				c = (byte)line[char_counter++];
 			}
 			else
 			{
-				flag = false;
+				negative = false;
 			}
-			uint num = 0u;
-			byte b2 = 0;
-			byte b3 = 0;
-			bool flag2 = false;
+			uint int_value = 0u;
+			byte n_decimal = 0;
+			byte n_digit = 0;
+			bool is_decimal = false;
 			while (true)
 			{
 				// A byte subtraction that wraps: characters below '0' become large values, and '.'
 				// (46) becomes 254. That makes this one test pick out the digits.
-				b -= 48;
-				if (b <= 9)
+				c -= 48;
+				if (c <= 9)
 				{
-					b3 += 1;
-					if (b3 > MAX_INT_DIGITS)
+					n_digit += 1;
+					if (n_digit > MAX_INT_DIGITS)
 					{
 						return false;
 					}
-					// Because + binds tighter than <<, this is ((num << 2) + num) << 1, that is
-					// num * 10.
-					num = (num << 2) + num << 1;
-					num += (uint)b;
-					if (flag2)
+					// Because + binds tighter than <<, this is ((int_value << 2) + int_value) << 1, that is
+					// int_value * 10.
+					int_value = (int_value << 2) + int_value << 1;
+					int_value += (uint)c;
+					if (is_decimal)
 					{
-						b2 += 1;
+						n_decimal += 1;
 					}
 				}
 				else
 				{
-					if (b != 254 || flag2)
+					if (c != 254 || is_decimal)
 					{
 						break;
 					}
-					flag2 = true;
+					is_decimal = true;
 				}
-				b = (byte)line[char_counter++];
+				c = (byte)line[char_counter++];
 			}
-			if (b3 == 0)
+			if (n_digit == 0)
 			{
 				return false;
 			}
-			float num2 = num;
+			float value = int_value;
 			// Decimal places are scaled two at a time and then by one, e.g. "1.25" reads 125 with
 			// two places and gives 1.25.
-			while (b2 >= 2)
+			while (n_decimal >= 2)
 			{
-				num2 *= 0.01f;
-				b2 -= 2;
+				value *= 0.01f;
+				n_decimal -= 2;
 			}
-			if (b2 > 0)
+			if (n_decimal > 0)
 			{
-				num2 *= 0.1f;
+				value *= 0.1f;
 			}
-			if (flag)
+			if (negative)
 			{
-				float_ptr = -num2;
+				float_ptr = -value;
 			}
 			else
 			{
-				float_ptr = num2;
+				float_ptr = value;
 			}
 			// Steps back over the terminating character so the caller reads it as the next letter.
 			char_counter -= 1;

@@ -10,7 +10,6 @@ namespace image_to_gcode
 	public partial class Form0 : Form
 	{
 		public const float MM_PER_INCH = 25.4f;
-		// Also index 10 of text and the number base of Convert.ToInt32.
 		const int MAX_INT_DIGITS = 10;
 
 		Properties.Settings settings = Properties.Settings.Default;

@@ -1044,7 +1044,7 @@ namespace image_to_gcode
 					this.m_gcode.Text = this.text[7];
 					this.m_close.Text = this.text[8];
 					this.m_language.Text = this.text[9];
-					this.m_exit.Text = this.text[MAX_INT_DIGITS];
+					this.m_exit.Text = this.text[10];
 					this.m_image.Text = this.text[49];
 					this.m_clipboard.Text = this.text[4];
 					this.m_save_bmp.Text = this.text[6];

@@ -338,8 +338,7 @@ for (
 		}
 		void m_baud_item_clicked(object sender, ToolStripItemClickedEventArgs e)
 		{
-			// MAX_INT_DIGITS is passed as the number base of Convert.ToInt32.
-			settings.serial_baudRate = Convert.ToInt32(e.ClickedItem.Text, MAX_INT_DIGITS);
+			settings.serial_baudRate = Convert.ToInt32(e.ClickedItem.Text, 10);
 		}
 		void m_send_click(object sender, EventArgs e)
 		{

@@ -189,10 +189,8 @@ namespace image_to_gcode
 					streamWriter.WriteLine("English");
 					// The 142 entries follow the header in index order, so their position in the
 					// file is what maps each one back to its slot.
-					string[] array = localization;
-					for (int i = 0; i < array.Length; i++)
+					foreach (string value in localization)
 					{
-						string value = array[i];
 						streamWriter.WriteLine(value);
 					}
 				}
@@ -787,7 +785,7 @@ namespace image_to_gcode
 		/// char_counter on the first character that does not belong to the number. It returns false
 		/// when there are no digits or more than MAX_INT_DIGITS of them.
 		/// </summary>
-		private bool read_float(ref string line, ref byte char_counter, ref float float_ptr)
+		private bool read_float(ref string line, ref byte char_counter, ref float result)
 		{
 			byte c = (byte)line[char_counter++];
 			bool negative;
@@ -853,11 +851,11 @@ namespace image_to_gcode
 			}
 			if (negative)
 			{
-				float_ptr = -value;
+				result = -value;
 			}
 			else
 			{
-				float_ptr = value;
+				result = value;
 			}
 			// Steps back over the terminating character so the caller reads it as the next letter.
 			char_counter -= 1;
